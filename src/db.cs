@@ -802,8 +802,8 @@ namespace PriteTra
                 return (b_Result);
             }
 
-            //Increment Route Processed Count
-            s_Update = " update Route set i_Processed_Count = i_Processed_Count + 1, i_Missed_Count = i_Missed_Count - 1 ";
+            //Decrement Route Processed Count
+            s_Update = " update Route set i_Processed_Count = i_Processed_Count - 1, i_Missed_Count = i_Missed_Count + 1 ";
 
             if (b_Previously_Skipped)
             {

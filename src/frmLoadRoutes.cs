@@ -277,7 +277,7 @@ namespace PriteTra
 				return;
 			}
 			//otherwise, we are connected, now abort
-			if (btnMakeConnect.Text == "2. Abort Connect")		//connecting
+			if (btnMakeConnect.Text == "Abort Connect")		//connecting
 			{
 				labelLog.Text += "Aborting connection." + Environment.NewLine;
 				btnMakeConnect.Text = "Aborted.";

@@ -5,7 +5,6 @@ using System.Data.SqlServerCe;
 using System.Net.Sockets;
 using System.IO;
 using System.IO.Ports;
-using PriteTra.Sync;
 
 namespace PriteTra
 {
@@ -612,10 +611,6 @@ namespace PriteTra
                 case Keys.Down:
                     break;
                 case Keys.Return:
-                    break;
-                case Keys.F34:
-                    break;
-                case Keys.F35:
                     break;
             }
         }
