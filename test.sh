@@ -12,4 +12,5 @@ if [ -z "${DISPLAY:-}" ]; then
   sleep 1
 fi
 dotnet build PriteTra.slnx
-dotnet test tests/PriteTra.Tests/PriteTra.Tests.csproj --no-build "$@"
+# A test left waiting on a dialog fails the run instead of hanging it.
+timeout 1200 dotnet test tests/PriteTra.Tests/PriteTra.Tests.csproj --no-build "$@"

@@ -1,8 +1,9 @@
 // Stand-in for System.Data.SqlServerCe (SQL Server Compact), which no package registry serves
 // here. It holds only the members PriteTra calls and hands the work on to SQLite through
 // Mono.Data.Sqlite: backslash paths become '/' paths, SQL Compact's CREATE TABLE types are
-// turned into SQLite ones, datetime columns compare as dates, every engine error comes back as
-// SqlCeException, and readers hold their rows, so they outlive their command.
+// turned into SQLite ones, datetime columns compare as dates and text columns as SQL Compact's
+// do (case and trailing spaces aside), every engine error comes back as SqlCeException, and
+// readers hold their rows, so they outlive their command.
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
@@ -85,6 +86,7 @@ namespace System.Data.SqlServerCe
         static SqlCeConnection()
         {
             SqliteFunction.RegisterFunction(typeof(SqlCeDateCollation));
+            SqliteFunction.RegisterFunction(typeof(SqlCeTextCollation));
         }
 
         public SqlCeConnection(string sConnection)
@@ -142,8 +144,9 @@ namespace System.Data.SqlServerCe
         public string CommandText { get; set; }
 
         /// <summary>
-        /// SQL Compact's IDENTITY becomes SQLite's AUTOINCREMENT, and a datetime column becomes
-        /// text that sorts and compares as a date.
+        /// SQL Compact's IDENTITY becomes SQLite's AUTOINCREMENT, a datetime column becomes
+        /// text that sorts and compares as a date, and an nchar or nvarchar column compares
+        /// without regard to case or trailing spaces.
         /// </summary>
         private string SqliteText()
         {
@@ -152,6 +155,7 @@ namespace System.Data.SqlServerCe
             {
                 s = Regex.Replace(s, @"\bint\s+primary\s+key\s+identity\s*\(\s*1\s*,\s*1\s*\)", "INTEGER PRIMARY KEY AUTOINCREMENT", RegexOptions.IgnoreCase);
                 s = Regex.Replace(s, @"\bdatetime\b", "text COLLATE " + SqlCeDateCollation.Name, RegexOptions.IgnoreCase);
+                s = Regex.Replace(s, @"\bn?(var)?char\s*\(\s*\d+\s*\)", "$0 COLLATE " + SqlCeTextCollation.Name, RegexOptions.IgnoreCase);
             }
             return s;
         }
@@ -276,6 +280,20 @@ namespace System.Data.SqlServerCe
                 return d1.CompareTo(d2);
             }
             return string.CompareOrdinal(param1, param2);
+        }
+    }
+
+    /// <summary>
+    /// SQL Compact's default collation: case-insensitive, and trailing spaces do not count.
+    /// </summary>
+    [SqliteFunction(Name = SqlCeTextCollation.Name, FuncType = FunctionType.Collation)]
+    internal class SqlCeTextCollation : SqliteFunction
+    {
+        internal const string Name = "SQLCETEXT";
+
+        public override int Compare(string param1, string param2)
+        {
+            return string.Compare(param1.TrimEnd(' '), param2.TrimEnd(' '), StringComparison.OrdinalIgnoreCase);
         }
     }
 }

@@ -102,7 +102,8 @@ namespace PriteTra.Tests
                 }
                 else
                 {
-                    b.PerformClick();
+                    // PerformClick does nothing while the box is still being shown.
+                    typeof(Button).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(b, new object[] { EventArgs.Empty });
                 }
             };
         }
