@@ -76,7 +76,6 @@ namespace PriteTra.SyncServer
                 body = "";
             }
             byte[] bytes = Encoding.UTF8.GetBytes(body);
-            context.Response.KeepAlive = false;
             context.Response.ContentType = "text/xml; charset=utf-8";
             context.Response.ContentLength64 = bytes.Length;
             context.Response.OutputStream.Write(bytes, 0, bytes.Length);

@@ -51,6 +51,7 @@ namespace PriteTra.Tests
         private readonly HashSet<Form> seen = new HashSet<Form>();
         private readonly List<System.Windows.Forms.Timer> timers = new List<System.Windows.Forms.Timer>();
         public readonly List<string> Said = new List<string>();
+        private Exception failure;
 
         public Dialogs(params Action<Form>[] answers)
         {
@@ -77,7 +78,16 @@ namespace PriteTra.Tests
             Said.Add(Words(f));
             ((System.Windows.Forms.Timer)sender).Stop();
             Arm();
-            (answers.Count > 0 ? answers.Dequeue() : Press("OK"))(f);
+            try
+            {
+                (answers.Count > 0 ? answers.Dequeue() : Press("OK"))(f);
+            }
+            catch (Exception ex)
+            {
+                // An assertion that fails inside a modal form closes it and fails the test.
+                failure = failure ?? ex;
+                f.Close();
+            }
         }
 
         private static string Words(Form f)
@@ -126,6 +136,10 @@ namespace PriteTra.Tests
         public void Dispose()
         {
             timers.ForEach(t => t.Dispose());
+            if (failure != null)
+            {
+                throw new Exception("In a modal form: " + failure.Message, failure);
+            }
         }
     }
 
