@@ -360,14 +360,9 @@ namespace PriteTra
             }
 
 
-            /// <summary>
-            /// nm is set to idle before the switch, so the switch always takes the default branch.
-            /// </summary>
             private bool Handle_E(string txt)
             {
                  bool v_r = true;
-                nm = e_Native_Probe_Mode.nm_Idle;
-                callback_Send_Message(e_Callback_Message_Direction.cmd_ChangeMode, "Idle-E");
  
                 // A text longer than 3 characters is checked for "000" at positions 1 to 3.
                 // Shorter text is reported as an error with the first character dropped, e.g. "E5"
@@ -398,6 +393,8 @@ namespace PriteTra
                         callback_Send_Message(e_Callback_Message_Direction.cmd_Receive, s);
                     }
                 }
+                nm = e_Native_Probe_Mode.nm_Idle;
+                callback_Send_Message(e_Callback_Message_Direction.cmd_ChangeMode, "Idle-E");
                 if (dl >= e_Debug_Level.dl_DebugLevel_1)
                 {
                     callback_Send_Message(e_Callback_Message_Direction.cmd_Send, "N");

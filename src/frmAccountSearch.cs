@@ -117,7 +117,7 @@ namespace PriteTra
             tableStyle.MappingName = "MeterSearchResults";
 
             var nameStyle = new DataGridTextBoxColumn();
-            nameStyle.MappingName = "s_Name";
+            nameStyle.MappingName = "Name";
             nameStyle.HeaderText = "Name";
             // Only 240 and 480 pixel screens set a width; others keep the default. At 480 every
             // size doubles.

@@ -192,7 +192,6 @@ namespace PriteTra
       this.btnEnterTroubleCodes.TabIndex = 17;
       this.btnEnterTroubleCodes.Text = "2. Enter Trouble Codes";
       this.btnEnterTroubleCodes.Click += new System.EventHandler(this.btnEnterTroubleCodes_Click);
-      this.btnEnterTroubleCodes.KeyDown += new System.Windows.Forms.KeyEventHandler(this.frmEntryMenu_KeyDown);
       // 
       // buttonReverseRouteDirection
       // 

@@ -15,6 +15,7 @@ namespace PriteTra {
         }
 
         private void ClearLogText() {
+            textLog.Text = "";
         }
 
         private void UpdateLogText(string s_NewLog_Entry) {
@@ -131,7 +132,7 @@ namespace PriteTra {
 
         private void Callback_ReadData(String s_Message) {
 
-            if (s_Message.Length > 2) {
+            if (s_Message.Length > 1) {
 
                 switch (s_Message.Substring(0, 1)) {
                     case "M":

@@ -509,7 +509,7 @@ namespace PriteTra
             dsRouteMeter.Tables.Add(dtCode);
 
 			dtMeterSearchResults=new DataTable();
-			dtMeter.TableName="MeterSearchResults";
+			dtMeterSearchResults.TableName="MeterSearchResults";
 			c1=new DataColumn();
 			c1.DataType=System.Type.GetType("System.String");
 			c1.ColumnName="AccountID";

@@ -267,16 +267,16 @@ namespace PriteTra
                                MessageBoxIcon.Question,
                               MessageBoxDefaultButton.Button2);
 
-            // Must disconnect from database or can't delete database file.
-            // Disconnect from SysDB.
-            if (!GlobalVars.dbi.DisconnectDB(ref sErrorDescr, ref iErrorNumber))
-            {
-                MessageBox.Show("Could not disconnect from DB");
-                return false;  // stop processing
-            }
-
             if (result == DialogResult.Yes)
             {
+                // Must disconnect from database or can't delete database file.
+                // Disconnect from SysDB.
+                if (!GlobalVars.dbi.DisconnectDB(ref sErrorDescr, ref iErrorNumber))
+                {
+                    MessageBox.Show("Could not disconnect from DB");
+                    return false;  // stop processing
+                }
+
                 Cursor.Current = Cursors.WaitCursor;
 
                 if (File.Exists(Definitions.defDatabaseFolder + Definitions.defDatabaseName))
@@ -321,6 +321,7 @@ namespace PriteTra
                 sCaption = "Delete Database";
                 buttons = MessageBoxButtons.OK;
                 System.Windows.Forms.MessageBox.Show(sMsg, sCaption, buttons, MessageBoxIcon.Information, MessageBoxDefaultButton.Button1);
+                return false;
             }
 
             return BReturnStatus;

@@ -119,6 +119,25 @@ namespace PriteTra.Tests
         }
 
         [Fact]
+        public void Key_3_on_the_menu_turns_the_direction_once_while_a_button_has_focus()
+        {
+            Route();
+            ReadRoute(entry =>
+            {
+                Priv.Call(entry, "Handle_Menu");
+                Assert.Equal(e_Read_Direction.rd_Reverse, Priv.Get<e_Read_Direction>(entry, "e_rd"));
+            },
+            menu =>
+            {
+                Button codes = Priv.Get<Button>(menu, "btnEnterTroubleCodes");
+                codes.Focus();
+                // WM_KEYDOWN as the focused button takes it: the form previews it, then the button.
+                Priv.Call(codes, "ProcessKeyMessage", Message.Create(codes.Handle, 0x100, (IntPtr)Keys.D3, IntPtr.Zero));
+                menu.Close();
+            });
+        }
+
+        [Fact]
         public void Clear_undoes_a_reading_and_its_counts()
         {
             Route();
@@ -137,7 +156,7 @@ namespace PriteTra.Tests
         }
 
         [Fact]
-        public void Find_goes_to_the_chosen_account_and_details_show_it()
+        public void Find_shows_names_goes_to_the_chosen_account_and_details_show_it()
         {
             Route();
             string said = "";
@@ -151,7 +170,9 @@ namespace PriteTra.Tests
             {
                 Priv.Get<TextBox>(search, "textSearch").Text = "name 1003";
                 Priv.Call(search, "buttonSearchName_Click", search, EventArgs.Empty);
-                Priv.Get<DataGrid>(search, "dataGridSearchResults").CurrentRowIndex = 0;
+                DataGrid grid = Priv.Get<DataGrid>(search, "dataGridSearchResults");
+                Assert.Equal("Name 1003", grid[0, 0]);
+                grid.CurrentRowIndex = 0;
                 Priv.Call(search, "buttonGoto_Click", search, EventArgs.Empty);
             },
             details =>

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.IO.Ports;
 using System.Runtime.Serialization;
+using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 
@@ -67,7 +68,7 @@ namespace PriteTra.Tests
         }
 
         [Fact]
-        public void E_reports_a_short_error_and_V_shorter_than_twelve_leaves_the_probe_idle()
+        public void E_reports_a_short_error_or_the_end_of_a_transmission_and_V_shorter_than_twelve_leaves_the_probe_idle()
         {
             ProbeComm pc = Probe();
             Priv.Call(pc, "Handle_E", "E5");
@@ -75,6 +76,11 @@ namespace PriteTra.Tests
 
             Priv.Call(pc, "Handle_V", "V00000000123");
             Assert.Equal(ProbeComm.e_Native_Probe_Mode.nm_Transmitting, Priv.Get<ProbeComm.e_Native_Probe_Mode>(pc, "nm"));
+            Priv.Call(pc, "Handle_E", "E000");
+            Assert.Contains("LOG:End of data-Txmit", messages);
+            Assert.Equal(ProbeComm.e_Native_Probe_Mode.nm_Idle, Priv.Get<ProbeComm.e_Native_Probe_Mode>(pc, "nm"));
+
+            Priv.Call(pc, "Handle_V", "V00000000123");
             Priv.Call(pc, "Handle_V", "V0000000012");
             Assert.Equal(ProbeComm.e_Native_Probe_Mode.nm_Idle, Priv.Get<ProbeComm.e_Native_Probe_Mode>(pc, "nm"));
             Assert.Contains("LOG:V - Short Message", messages);
@@ -125,6 +131,30 @@ namespace PriteTra.Tests
                 Assert.Equal("", log.Text);
                 Priv.Call(test, "btnClose_Click", test, EventArgs.Empty);
                 Assert.True(test.IsDisposed || !test.Visible);
+            }
+        }
+
+        [Fact]
+        public void Probe_Test_shows_the_protocol_sent_from_the_port_thread_and_starts_the_log_afresh_past_15_lines()
+        {
+            using (frmProbeTest test = new frmProbeTest())
+            {
+                test.Show();
+                Thread port = new Thread(() => Priv.Call(test, "Callback_ReadData", "L1"));
+                port.Start();
+                while (port.IsAlive)
+                {
+                    Application.DoEvents();
+                }
+                Assert.Equal("1", Priv.Get<Label>(test, "lblProtocolText").Text);
+
+                for (int i = 1; i <= 17; i++)
+                {
+                    Priv.Call(test, "UpdateLogText", "Line " + i);
+                }
+                TextBox log = Priv.Get<TextBox>(test, "textLog");
+                Assert.StartsWith("Line 17", log.Text);
+                Assert.DoesNotContain("Line 16", log.Text);
             }
         }
     }

@@ -109,20 +109,19 @@ namespace PriteTra.Tests
         }
 
         [Fact]
-        public void Settings_delete_removes_the_database_only_on_yes()
+        public void Settings_delete_removes_the_database_only_on_yes_and_no_keeps_it_connected()
         {
             string folder = TestDb.Fresh();
             frmSettings settings = LoadSettings();
-            string s_Err = "";
-            int i_Err = 0;
 
             using (new Dialogs(Dialogs.Press("No")))
             {
                 Priv.Call(settings, "btnDelete_Click_1", settings, System.EventArgs.Empty);
             }
             Assert.True(File.Exists(folder + Definitions.defDatabaseName));
+            Assert.True(GlobalVars.dbi.IsDBOpen());
+            Assert.True(Priv.Get<Button>(settings, "btnSave").Enabled);
 
-            GlobalVars.dbi.ConnectDB(ref s_Err, ref i_Err);
             using (new Dialogs(Dialogs.Press("Yes")))
             {
                 Priv.Call(settings, "btnDelete_Click_1", settings, System.EventArgs.Empty);
