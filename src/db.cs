@@ -89,8 +89,10 @@ namespace PriteTra
 
                 //Create Database File
                 string sConStr = "Data Source = " + sFileName;
-                SqlCeEngine SQLCE_Engine = new SqlCeEngine(sConStr);
-                SQLCE_Engine.CreateDatabase();
+                using (SqlCeEngine SQLCE_Engine = new SqlCeEngine(sConStr))
+                {
+                    SQLCE_Engine.CreateDatabase();
+                }
             }
             catch (SqlCeException e)
             {
@@ -243,11 +245,11 @@ namespace PriteTra
 
             //Setup SQL Command
             SqlCeCommand cesqlCmd = cesqlConn.CreateCommand();
+            SqlCeDataReader ceDataReader = null;
 
             try
             {
                 //Query Database
-                SqlCeDataReader ceDataReader = null;
                 cesqlCmd.CommandText = "select "
                                      + sColName + " from "
                                      + sTable + " where "
@@ -265,19 +267,22 @@ namespace PriteTra
                     sResult = "";
                     bResult = false;
                 }
-
-
-                //Close Reader
-                ceDataReader.Close();
-                ceDataReader.Dispose();
-                cesqlCmd.Dispose();
-
             }
             catch (SqlCeException e)
             {
                 sErrMessage = e.ToString();
                 iErrCode = e.HResult;
                 bResult = false;
+            }
+            finally
+            {
+                //Close Reader
+                if (ceDataReader != null)
+                {
+                    ceDataReader.Close();
+                    ceDataReader.Dispose();
+                }
+                cesqlCmd.Dispose();
             }
 
 
@@ -288,7 +293,8 @@ namespace PriteTra
 
         /// <summary>
         /// On success the open scrollable reader is handed to the caller, who must close it. When
-        /// the query returns no rows the result is false and sqlRead is left as it was.
+        /// the query returns no rows the reader is closed here, the result is false and sqlRead is
+        /// left as it was.
         /// sOrderByClause must not be null; pass "" for no ordering. sWhereClause is required
         /// because " where " is always added.
         /// </summary>
@@ -327,6 +333,7 @@ namespace PriteTra
                 }
                 else
                 {
+                    ceDataReader.Close();
                     bResult = false;
                 }
 
@@ -386,10 +393,10 @@ namespace PriteTra
         #region Route and Meter Routines
 
         /// <summary>
-        /// Matches the route on the trimmed route number. An existing route is updated; otherwise a
-        /// new one is inserted and the matching counter is incremented. The update leaves
-        /// i_Processed_Count, i_Skipped_Count and i_Missed_Count unchanged, so progress is kept
-        /// when a route is loaded again.
+        /// Matches the route on the trimmed route number. An existing route is updated under that
+        /// trimmed number; otherwise a new one is inserted and the matching counter is incremented.
+        /// The update leaves i_Processed_Count, i_Skipped_Count and i_Missed_Count unchanged, so
+        /// progress is kept when a route is loaded again.
         /// </summary>
         public bool RouteItemAddorUpdate(RouteItemClass ri,
                                             ref string s_Err_Message,
@@ -414,7 +421,7 @@ namespace PriteTra
                 //Record Exists - Update
                 string s_Update;
                 s_Update = "update " + s_Table + " "
-                         + "set s_RouteNo = '" + SqlText(ri.s_RouteNo) + "', "
+                         + "set s_RouteNo = '" + SqlText(ri.s_RouteNo.Trim()) + "', "
                          + "d_Created= '" + ri.d_Created.ToString() + "', "
                          + "d_Sent_To_Collector = '" + ri.d_Sent_To_Collector.ToString() + "', "
                          + "d_Returned_From_Collector = '" + ri.d_Returned_From_Collector.ToString() + "', "
@@ -422,7 +429,7 @@ namespace PriteTra
                          + ", i_Keyed_Read_Count = " + ri.i_Keyed_Read_Count
                          + ", i_Probe_Read_Count = " + ri.i_Probe_Read_Count
                          + ", i_RF_Read_Count = " + ri.i_RF_Read_Count
-                         + " where s_RouteNo = '" + SqlText(ri.s_RouteNo) + "'";
+                         + " where s_RouteNo = '" + SqlText(ri.s_RouteNo.Trim()) + "'";
 
                 try
                 {
@@ -735,6 +742,7 @@ namespace PriteTra
                 b_Result = false;
                 return (b_Result);
             }
+            if (!b_Result) return (b_Result);
 
             //Increment Route Processed Count
             s_Update = "update Route set i_Processed_Count = i_Processed_Count + 1, i_Missed_Count = i_Missed_Count - 1 "
@@ -777,7 +785,7 @@ namespace PriteTra
                      + "set s_Read_Status = 'N', "
                      + "i_Raw_Reading = 0, "
                      + "i_Reading = 0, "
-                     + "d_ReadingDateTime = '" + DateTime.MinValue + "', "
+                     + "d_ReadingDateTime = '1901-01-01', "
                      + "s_ReaderID = '',"
                      + "s_Trouble_Code01='',"
                      + "s_Trouble_Code02='',"
@@ -801,6 +809,7 @@ namespace PriteTra
                 b_Result = false;
                 return (b_Result);
             }
+            if (!b_Result) return (b_Result);
 
             //Decrement Route Processed Count
             s_Update = " update Route set i_Processed_Count = i_Processed_Count - 1, i_Missed_Count = i_Missed_Count + 1 ";
@@ -905,6 +914,7 @@ namespace PriteTra
                 b_Result = false;
                 return (b_Result);
             }
+            if (!b_Result) return (b_Result);
 
             //Update Route Skip Count
             s_Update = " update Route set i_Processed_Count = i_Processed_Count + 1, i_Missed_Count = i_Missed_Count - 1, "

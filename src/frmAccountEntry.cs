@@ -87,6 +87,7 @@ namespace PriteTra
             frmMessage1.s_Button_Message1 = s_Button1;
             frmMessage1.s_Button_Message2 = s_Button2;
             frmMessage1.ShowDialog();
+            frmMessage1.Dispose();
             return frmMessage1.i_Button_Selected;
         }
 
@@ -180,7 +181,7 @@ namespace PriteTra
             }
             r["s_Read_Status"] = "N";
             r["i_Reading"] = 0;
-            r["d_ReadingDateTime"] = DateTime.MinValue.ToString();
+            r["d_ReadingDateTime"] = "1901-01-01";
             r["s_ReaderID"] = "";
             r["s_Skip_Code"] = "";
             for (int ix = 1; ix <= 6; ix++)
@@ -266,6 +267,7 @@ namespace PriteTra
             frmEntryMenu1.e_rd = e_rd;
             frmEntryMenu1.dtCode = dtCode;
             frmEntryMenu1.ShowDialog();
+            frmEntryMenu1.Dispose();
             e_rd = frmEntryMenu1.e_rd;
 
             switch (frmEntryMenu1.entry_action)
@@ -317,6 +319,7 @@ namespace PriteTra
             frmAccountSearch1.dtMeter = dtMeter;
             frmAccountSearch1.dtMeterSearchResults = dtMeterSearchResults;
             frmAccountSearch1.ShowDialog();
+            frmAccountSearch1.Dispose();
 
             if (!frmAccountSearch1.b_Goto_Chosen)
             {
@@ -339,6 +342,7 @@ namespace PriteTra
             frmAccountDetails frmAccountDetails1 = new frmAccountDetails();
             frmAccountDetails1.mi = MeterFromRow(dtMeter.Rows[i_Current]);
             frmAccountDetails1.ShowDialog();
+            frmAccountDetails1.Dispose();
         }
 
         private void Handle_Clear()

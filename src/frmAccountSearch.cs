@@ -157,8 +157,7 @@ namespace PriteTra
 
         private void buttonDown_Click(object sender, EventArgs e)
         {
-            dataGridSearchResults.Select(20);
-            dataGridSearchResults.Refresh();
+            SendMessage(dataGridSearchResults.Handle, WM_VSCROLL, (IntPtr)SB_PAGEDOWN, (IntPtr)IntPtr.Zero);
         }
 
         private void dataGridSearchResults_KeyDown(object sender, KeyEventArgs e)

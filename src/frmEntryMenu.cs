@@ -103,6 +103,7 @@ namespace PriteTra
         s_Action_Code1 = frm.s_SelectedCode1;
         this.Close();
       }
+      frm.Dispose();
     }
 
     private void btnSkipThisMeter_Click(object sender, System.EventArgs e)
@@ -129,6 +130,7 @@ namespace PriteTra
         s_Action_Code6 = frm.s_SelectedCode6;
         this.Close();
       }
+      frm.Dispose();
     }
 
     private void btnEnterTroubleCodes_Click(object sender, System.EventArgs e)

@@ -64,7 +64,8 @@ namespace PriteTra
 			{
 				MessageBox.Show("System clock is not set properly.  Please fix in Settings, Clocks & Alarms, Time");
 				// Returning here skips all database setup, so GlobalVars.dbi is not assigned by
-				// this constructor.
+				// this constructor. The form has no window yet, so Close disposes it and Program
+				// does not run it.
 				this.Close();
 				return;
 			}
@@ -96,8 +97,8 @@ namespace PriteTra
 
 		/// <summary>
 		/// Returns true only when the database already exists. When it is missing, Yes opens the
-		/// settings form modally and No calls Application.Exit. Both paths return false, so the
-		/// caller skips connecting and loading settings.
+		/// settings form modally and No closes this form. Both paths return false, so the caller
+		/// skips connecting and loading settings.
 		/// </summary>
 		bool CheckDatabaseExists()
 		{
@@ -120,10 +121,19 @@ namespace PriteTra
 					frmSettings				f_Settings = new frmSettings();
 
 					f_Settings.ShowDialog();
+
+					// Create asks for a restart, but its Application.Exit cannot end a message
+					// loop that has not started yet, so the form closes here.
+					if (GlobalVars.dbi.DoesDatabaseExist())
+					{
+						this.Close();
+					}
 				}
 				else
 				{
-					Application.Exit();
+					// Application.Exit would have no loop to end yet; Close disposes the form
+					// and Program does not run it.
+					this.Close();
 				}
             
 				return false;

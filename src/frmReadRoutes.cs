@@ -34,6 +34,10 @@ namespace PriteTra
 		/// </summary>
 		private void Handle_ReadRoute()
 		{
+		    // With no routes listed there is no current row to read; key 1 gets here even though
+		    // the button stays disabled.
+		    if (this.dtRoute.Rows.Count == 0)
+			return;
 		    frmAccountEntry frmAccountEntry1 = new frmAccountEntry();
 		    // Column 0 is s_RouteNo, in the order the columns are added in BuildDataSet and styled
 		    // in ConfigureGrid.
@@ -58,6 +62,7 @@ namespace PriteTra
 				frmMessage1.s_Button_Message2 = "";
 				frmMessage1.s_Button_Message3 = "";
 				frmMessage1.ShowDialog();
+				frmMessage1.Dispose();
 				return;
 			}
 			else
@@ -73,6 +78,7 @@ namespace PriteTra
 				frmMessage1.s_Button_Message2 = "No";
 				frmMessage1.s_Button_Message3 = "";
 				frmMessage1.ShowDialog();
+				frmMessage1.Dispose();
 				// Only the first button, "Yes", lets the route open. "No" or closing the dialog
 				// any other way returns here.
 				if(frmMessage1.i_Button_Selected!=0)
@@ -91,6 +97,7 @@ namespace PriteTra
 		    frmAccountEntry1.dtCode = dtCode;
 		    frmAccountEntry1.i_Probe_Count = i_Probe_Count;
 		    frmAccountEntry1.ShowDialog();
+		    frmAccountEntry1.Dispose();
 		    // Reloads the route list after account entry closes, so the grid shows counts that
 		    // include reads taken there.
 		    PopulateRouteTable();
@@ -547,7 +554,7 @@ namespace PriteTra
 			c1.Unique=false;
 			dtMeterSearchResults.Columns.Add(c1);
 
-			DataColumn[] pk3={dtMeterSearchResults.Columns["s_RouteNo"],dtMeterSearchResults.Columns["s_AccountID"],dtMeterSearchResults.Columns["s_Service_No"]};
+			DataColumn[] pk3={dtMeterSearchResults.Columns["AccountID"],dtMeterSearchResults.Columns["Service_No"]};
 			dtMeterSearchResults.PrimaryKey=pk3;
 
 			dsRouteMeter.Tables.Add(dtMeterSearchResults);
@@ -573,7 +580,7 @@ namespace PriteTra
 
 			DataRow row;
 
-			// The wait cursor is reset at the end. An exception in between leaves it showing.
+			// The wait cursor is reset, and the reader closed, at the end, even after an exception.
 			Cursor.Current=Cursors.WaitCursor;
 
 			// Clear the table first!!!!!
@@ -581,59 +588,66 @@ namespace PriteTra
 	
 			// When this returns false, the reader is not used and the meter table stays empty
 			// after the clear above.
-			b_ReturnCode=GlobalVars.dbi.SelectReturnReader(s_TableName,s_WhereClause,s_ColumnNameList,s_OrderByClause,ref reader, ref s_ReturnValue, ref i_ReturnRows);
-
-			if(b_ReturnCode==true)
+			try
 			{
-				while(reader.Read())
+				b_ReturnCode=GlobalVars.dbi.SelectReturnReader(s_TableName,s_WhereClause,s_ColumnNameList,s_OrderByClause,ref reader, ref s_ReturnValue, ref i_ReturnRows);
+
+				if(b_ReturnCode==true)
 				{
-					row=dtMeter.NewRow();
+					while(reader.Read())
+					{
+						row=dtMeter.NewRow();
 
-					row["s_RouteNo"]=s_RouteNo;
-					row["s_AccountID"]=reader["s_AccountID"].ToString();
-					row["s_Service_No"]=reader["s_Service_No"].ToString();
-					row["s_Name"]=reader["s_Name"].ToString();
-					row["s_Address1"]=reader["s_Address1"].ToString();
-					row["s_Address2"]=reader["s_Address2"].ToString();
-					row["s_Customer_Information"]=reader["s_Customer_Information"].ToString();
-					row["s_Meter_Status"]=reader["s_Meter_Status"].ToString();
-					row["s_Meter_Type"]=reader["s_Meter_Type"].ToString();
-					// The reader value is turned into text and the Int32 column converts it back.
-					// The same happens for every i_ column below.
-					row["i_Meter_Read_Sequence"]=reader["i_Meter_Read_Sequence"].ToString();
-					row["s_Meter_Category"]=reader["s_Meter_Category"].ToString();
-					row["s_Read_Direction"]=reader["s_Read_Direction"].ToString();
-					row["i_Number_Of_Dials"]=reader["i_Number_Of_Dials"].ToString();
-					string s = reader["s_Read_Method"].ToString();
-					row["s_Read_Method"]=s;
-					row["i_Previous_Reading"]=reader["i_Previous_Reading"].ToString();
-					row["i_High_Reading"]=reader["i_High_Reading"].ToString();
-					row["i_Low_Reading"]=reader["i_Low_Reading"].ToString();
-					s = reader["s_ERT_ID"].ToString();
-					row["s_ERT_ID"]=s;
-					row["s_Tag_ID"]=reader["s_Tag_ID"].ToString();
-					row["s_Reader_Note"]=reader["s_Reader_Note"].ToString();
-					row["s_MeterID"]=reader["s_MeterID"].ToString();
-					row["s_Read_Status"]=reader["s_Read_Status"].ToString();
-					row["i_Reading"]=reader["i_Reading"].ToString();
-					row["d_ReadingDateTime"]=reader["d_ReadingDateTime"].ToString();
-					row["s_ReaderID"]=reader["s_ReaderID"].ToString();
-					row["s_Skip_Code"]=reader["s_Skip_Code"].ToString();
-					row["s_Trouble_Code01"]=reader["s_Trouble_Code01"].ToString();
-					row["s_Trouble_Code02"]=reader["s_Trouble_Code02"].ToString();
-					row["s_Trouble_Code03"]=reader["s_Trouble_Code03"].ToString();
-					row["s_Trouble_Code04"]=reader["s_Trouble_Code04"].ToString();
-					row["s_Trouble_Code05"]=reader["s_Trouble_Code05"].ToString();
-					row["s_Trouble_Code06"]=reader["s_Trouble_Code06"].ToString();
+						row["s_RouteNo"]=s_RouteNo;
+						row["s_AccountID"]=reader["s_AccountID"].ToString();
+						row["s_Service_No"]=reader["s_Service_No"].ToString();
+						row["s_Name"]=reader["s_Name"].ToString();
+						row["s_Address1"]=reader["s_Address1"].ToString();
+						row["s_Address2"]=reader["s_Address2"].ToString();
+						row["s_Customer_Information"]=reader["s_Customer_Information"].ToString();
+						row["s_Meter_Status"]=reader["s_Meter_Status"].ToString();
+						row["s_Meter_Type"]=reader["s_Meter_Type"].ToString();
+						// The reader value is turned into text and the Int32 column converts it back.
+						// The same happens for every i_ column below.
+						row["i_Meter_Read_Sequence"]=reader["i_Meter_Read_Sequence"].ToString();
+						row["s_Meter_Category"]=reader["s_Meter_Category"].ToString();
+						row["s_Read_Direction"]=reader["s_Read_Direction"].ToString();
+						row["i_Number_Of_Dials"]=reader["i_Number_Of_Dials"].ToString();
+						string s = reader["s_Read_Method"].ToString();
+						row["s_Read_Method"]=s;
+						row["i_Previous_Reading"]=reader["i_Previous_Reading"].ToString();
+						row["i_High_Reading"]=reader["i_High_Reading"].ToString();
+						row["i_Low_Reading"]=reader["i_Low_Reading"].ToString();
+						s = reader["s_ERT_ID"].ToString();
+						row["s_ERT_ID"]=s;
+						row["s_Tag_ID"]=reader["s_Tag_ID"].ToString();
+						row["s_Reader_Note"]=reader["s_Reader_Note"].ToString();
+						row["s_MeterID"]=reader["s_MeterID"].ToString();
+						row["s_Read_Status"]=reader["s_Read_Status"].ToString();
+						row["i_Reading"]=reader["i_Reading"].ToString();
+						row["d_ReadingDateTime"]=reader["d_ReadingDateTime"].ToString();
+						row["s_ReaderID"]=reader["s_ReaderID"].ToString();
+						row["s_Skip_Code"]=reader["s_Skip_Code"].ToString();
+						row["s_Trouble_Code01"]=reader["s_Trouble_Code01"].ToString();
+						row["s_Trouble_Code02"]=reader["s_Trouble_Code02"].ToString();
+						row["s_Trouble_Code03"]=reader["s_Trouble_Code03"].ToString();
+						row["s_Trouble_Code04"]=reader["s_Trouble_Code04"].ToString();
+						row["s_Trouble_Code05"]=reader["s_Trouble_Code05"].ToString();
+						row["s_Trouble_Code06"]=reader["s_Trouble_Code06"].ToString();
 
-					dtMeter.Rows.Add(row);
+						dtMeter.Rows.Add(row);
+					}
 				}
-
-				reader.Close();
-				reader.Dispose();
 			}
-
-			Cursor.Current=Cursors.Default;
+			finally
+			{
+				if(reader!=null)
+				{
+					reader.Close();
+					reader.Dispose();
+				}
+				Cursor.Current=Cursors.Default;
+			}
         
         return b_ReturnCode;
 		}
@@ -661,36 +675,43 @@ namespace PriteTra
 		// Clear the table first!!!!!
 		dtRoute.Rows.Clear();
 
-		b_ReturnCode=GlobalVars.dbi.SelectReturnReader(s_TableName,s_WhereClause,s_ColumnNameList,s_OrderByClause,ref reader, ref s_ReturnValue, ref i_ReturnRows);
-
-		if(b_ReturnCode==true)
+		try
 		{
-			while(reader.Read())
+			b_ReturnCode=GlobalVars.dbi.SelectReturnReader(s_TableName,s_WhereClause,s_ColumnNameList,s_OrderByClause,ref reader, ref s_ReturnValue, ref i_ReturnRows);
+
+			if(b_ReturnCode==true)
 			{
-				row=dtRoute.NewRow();
+				while(reader.Read())
+				{
+					row=dtRoute.NewRow();
 
-				row["s_RouteNo"]=reader["s_RouteNo"].ToString();
-				s=reader["d_Created"].ToString();
-				// DateTime.Parse uses the device's current culture and throws on text it cannot
-				// parse, which stops the whole load.
-				DateTime d=DateTime.Parse(s);
-				// Month and day are padded to two digits. The year is written in full, because
-				// "00" only pads and never truncates, giving MM/DD/YYYY.
-				row["d_Created"]=String.Format("{0:00}/{1:00}/{2:00}",d.Month,d.Day,d.Year);  
-				row["i_Meter_Count"]=reader["i_Meter_Count"].ToString();
-				row["i_Missed_Count"]=reader["i_Missed_Count"].ToString();
-				row["i_Keyed_Read_Count"]=reader["i_Keyed_Read_Count"].ToString();
-				row["i_Probe_Read_Count"]=reader["i_Probe_Read_Count"].ToString();
-				row["i_RF_Read_Count"]=reader["i_RF_Read_Count"].ToString();
+					row["s_RouteNo"]=reader["s_RouteNo"].ToString();
+					s=reader["d_Created"].ToString();
+					// DateTime.Parse uses the device's current culture and throws on text it cannot
+					// parse, which stops the whole load; the reader is still closed below.
+					DateTime d=DateTime.Parse(s);
+					// Month and day are padded to two digits. The year is written in full, because
+					// "00" only pads and never truncates, giving MM/DD/YYYY.
+					row["d_Created"]=String.Format("{0:00}/{1:00}/{2:00}",d.Month,d.Day,d.Year);  
+					row["i_Meter_Count"]=reader["i_Meter_Count"].ToString();
+					row["i_Missed_Count"]=reader["i_Missed_Count"].ToString();
+					row["i_Keyed_Read_Count"]=reader["i_Keyed_Read_Count"].ToString();
+					row["i_Probe_Read_Count"]=reader["i_Probe_Read_Count"].ToString();
+					row["i_RF_Read_Count"]=reader["i_RF_Read_Count"].ToString();
 				
-				dtRoute.Rows.Add(row);
+					dtRoute.Rows.Add(row);
+				}
 			}
-
-			reader.Close();
-			reader.Dispose();
 		}
-
-		Cursor.Current=Cursors.Default;
+		finally
+		{
+			if(reader!=null)
+			{
+				reader.Close();
+				reader.Dispose();
+			}
+			Cursor.Current=Cursors.Default;
+		}
         return b_ReturnCode;
 	    }
 		private bool PopulateCodeTable()

@@ -74,8 +74,10 @@ namespace PriteTra
             SqlCeEngine engine;
             try
             {
-                engine = new SqlCeEngine("Data Source = " + Definitions.defDatabaseFolder + Definitions.defDatabaseName);
-                engine.CreateDatabase();
+                using (engine = new SqlCeEngine("Data Source = " + Definitions.defDatabaseFolder + Definitions.defDatabaseName))
+                {
+                    engine.CreateDatabase();
+                }
             }
             #region Catch block 1
             catch
@@ -395,9 +397,9 @@ namespace PriteTra
             }
 
             // Load always sets SelectedIndex to 0 or higher, except when the stored value matches
-            // neither a port nor "Not Used". In that case SelectedIndex is -1 and this indexer
-            // throws unless the user picks an entry first.
-            string sProbeNew = cmbProbePort.Items[cmbProbePort.SelectedIndex].ToString();
+            // neither a port nor "Not Used". In that case SelectedIndex is -1 and, unless the user
+            // picks an entry, the stored port is kept.
+            string sProbeNew = cmbProbePort.SelectedIndex < 0 ? GlobalVars.s_Probe_Com_Port : cmbProbePort.Items[cmbProbePort.SelectedIndex].ToString();
             GlobalVars.s_Probe_Com_Port = sProbeNew;
 
             sWhere = "i_SettingID = " + string.Format("{0}", 1023);
@@ -467,9 +469,9 @@ namespace PriteTra
                 bool bRetVal = true;
                 try
                 {
-                    // Only checks that the text parses as an Int32. The range named in the message
-                    // is not enforced, so "80" or "-5" passes.
+                    // The text must parse as an Int32 in the range the message names.
                     int iPort = Convert.ToInt32(txtPort.Text);
+                    bRetVal = (iPort >= 1024) && (iPort <= 65353);
                 }
                 catch
                 {

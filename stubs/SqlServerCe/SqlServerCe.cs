@@ -52,7 +52,7 @@ namespace System.Data.SqlServerCe
         }
     }
 
-    public class SqlCeEngine
+    public class SqlCeEngine : IDisposable
     {
         private readonly string sFile;
 
@@ -75,6 +75,11 @@ namespace System.Data.SqlServerCe
             {
                 throw SqlCeException.From(ex);
             }
+        }
+
+        /// <summary>The engine holds no handle of its own here.</summary>
+        public void Dispose()
+        {
         }
     }
 

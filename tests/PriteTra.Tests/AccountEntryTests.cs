@@ -59,6 +59,26 @@ namespace PriteTra.Tests
         }
 
         [Fact]
+        public void Read_Route_does_nothing_with_no_routes_and_a_bad_meter_row_leaves_no_wait_cursor()
+        {
+            TestDb.Fresh();
+            using (frmReadRoutes read = new frmReadRoutes())
+            {
+                read.Show();
+                Priv.Call(read, "frmReadRoutes_KeyDown", read, new KeyEventArgs(Keys.D1));
+            }
+
+            Route();
+            TestDb.Exec("update Meter set i_Previous_Reading = null where s_AccountID = '1002'");
+            using (frmReadRoutes read = new frmReadRoutes())
+            {
+                read.Show();
+                Assert.Throws<ArgumentException>(() => Priv.Call(read, "Handle_ReadRoute"));
+            }
+            Assert.Equal(Cursors.Default, Cursor.Current);
+        }
+
+        [Fact]
         public void A_keyed_reading_reaches_the_meter_and_the_route_counts()
         {
             Route();

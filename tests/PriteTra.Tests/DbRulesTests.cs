@@ -69,7 +69,7 @@ namespace PriteTra.Tests
         }
 
         [Fact]
-        public void Reading_skipping_and_clearing_move_the_route_counts()
+        public void Reading_skipping_and_clearing_move_the_route_counts_and_a_failed_meter_update_moves_none()
         {
             TestDb.Fresh();
             MeterItemClass read = TestDb.Meter("1001", 10), skipped = TestDb.Meter("1002", 20);
@@ -90,6 +90,14 @@ namespace PriteTra.Tests
             Assert.Equal("0/0/3", TestDb.Counts());
             Assert.Equal("N", TestDb.Value("Meter", "s_AccountID = '1002'", "s_Read_Status"));
             Assert.Equal("", TestDb.Value("Meter", "s_AccountID = '1002'", "s_Skip_Code"));
+            // A cleared meter has the reading date of one never read, inside SQL Compact's range.
+            Assert.Equal(TestDb.Value("Meter", "s_AccountID = '1003'", "d_ReadingDateTime"), TestDb.Value("Meter", "s_AccountID = '1001'", "d_ReadingDateTime"));
+
+            TestDb.Exec("alter table Meter rename to Meter_Gone");
+            Assert.False(GlobalVars.dbi.ApplyReading(read, ref s_Err, ref i_Err));
+            Assert.False(GlobalVars.dbi.ApplySkipCode(skipped, ref s_Err, ref i_Err));
+            Assert.False(GlobalVars.dbi.ClearReading(skipped, true, ref s_Err, ref i_Err));
+            Assert.Equal("0/0/3", TestDb.Counts());
         }
 
         [Fact]

@@ -1,4 +1,5 @@
 using System.IO;
+using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 
@@ -34,14 +35,14 @@ namespace PriteTra.Tests
         }
 
         [Fact]
-        public void Start_without_a_database_asks_to_create_one_and_No_leaves_it_uncreated()
+        public void Start_without_a_database_asks_to_create_one_and_No_ends_the_program_uncreated()
         {
             string folder = TestDb.Fresh();
             File.Delete(folder + Definitions.defDatabaseName);
             using (Dialogs dialogs = new Dialogs(Dialogs.Press("No")))
-            using (new frmMain())
             {
-                Assert.Contains("needs to be created", dialogs.Said[0]);
+                typeof(frmMain).Assembly.GetType("PriteTra.Program").GetMethod("Main", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null);
+                Assert.Contains("needs to be created", Assert.Single(dialogs.Said));
             }
             Assert.False(File.Exists(folder + Definitions.defDatabaseName));
         }
@@ -90,6 +91,13 @@ namespace PriteTra.Tests
             Assert.Equal(2, Priv.Get<ComboBox>(settings, "cmbProbePort").SelectedIndex);
             Assert.Equal("/dev/ttyS1", GlobalVars.s_Probe_Com_Port);
             Assert.Equal(3, TestDb.Count("Setting", "1 = 1"));
+
+            // A stored port the device no longer lists is kept by a Save that picks none.
+            GlobalVars.al_CommPort = new System.Collections.ArrayList { "/dev/ttyS0" };
+            settings = LoadSettings();
+            Assert.Equal(-1, Priv.Get<ComboBox>(settings, "cmbProbePort").SelectedIndex);
+            Priv.Call(settings, "Handle_Save");
+            Assert.Equal("/dev/ttyS1", TestDb.Value("Setting", "i_SettingID = 1023", "s_Code"));
         }
 
         [Fact]
