@@ -94,6 +94,12 @@ namespace PriteTra
             private e_Probe_Mode pm;
             private e_Debug_Level dl;
 
+            /// <summary>
+            /// DataReceived is raised on pool threads, so two batches can arrive together; they
+            /// are handled one at a time.
+            /// </summary>
+            private readonly object o_Receive_Lock = new object();
+
             public ProbeComm(string s_Port, bool b_Port_Is_Bluetooth, int i_Baud)
             {
                 s_Com_Port_Name = s_Port;
@@ -557,77 +563,80 @@ namespace PriteTra
             /// </summary>
             void serport_DataReceived(object sender, SerialDataReceivedEventArgs e)
             {
-                // Waits so that more of the probe's reply reaches the buffer before ReadExisting.
-                Thread.Sleep(150);
-
-                string txt = serport.ReadExisting();
-
-                foreach (char c in txt)
+                lock (o_Receive_Lock)
                 {
-                    // This check runs before the mode check, so '?' is handled even before native
-                    // mode is set. The '?' case in the switch below is never reached.
-                    if (c == '?')
-                    {
-                        Handle_Question_Mark(txt);
-                    }
-                    else
-                    {
+                    // Waits so that more of the probe's reply reaches the buffer before ReadExisting.
+                    Thread.Sleep(150);
 
-                        if (pm == e_Probe_Mode.pm_BTNative)
+                    string txt = serport.ReadExisting();
+
+                    foreach (char c in txt)
+                    {
+                        // This check runs before the mode check, so '?' is handled even before native
+                        // mode is set. The '?' case in the switch below is never reached.
+                        if (c == '?')
                         {
-                            switch (c)
-                            {
-                                case '?':
-                                    Handle_Question_Mark(txt);
-                                    break;
-                                case '\r':
-                                    Handle_Carriage_Return(txt);
-                                    break;
+                            Handle_Question_Mark(txt);
+                        }
+                        else
+                        {
 
-                                case 'A':
-                                    Handle_A(txt);
-                                    break;
-                                case 'B':
-                                    Handle_B(txt);
-                                    break;
-                                case 'C':
-                                    Handle_C(txt);
-                                    break;
-                                case 'E':
-                                    Handle_E(txt);
-                                    break;
-                                case 'F':
-                                    Handle_F(txt);
-                                    break;
-                                case 'I':
-                                    Handle_I(txt);
-                                    break;
-                                case 'R':
-                                    Handle_R(txt);
-                                    break;
-                                case 'T':
-                                    Handle_T(txt);
-                                    break;
-                                case 'V':
-                                    Handle_V(txt);
-                                    break;
-                                case 'X':
-                                    Handle_X(txt);
-                                    break;
-                                default:
-                                    if (dl >= e_Debug_Level.dl_DebugLevel_1)
-                                    {
-                                        callback_Send_Message(e_Callback_Message_Direction.cmd_Receive, "UNKN:" + txt);
-                                    }
-                                    // An unknown character abandons the rest of the batch, not
-                                    // only that character.
-                                    return;
+                            if (pm == e_Probe_Mode.pm_BTNative)
+                            {
+                                switch (c)
+                                {
+                                    case '?':
+                                        Handle_Question_Mark(txt);
+                                        break;
+                                    case '\r':
+                                        Handle_Carriage_Return(txt);
+                                        break;
+
+                                    case 'A':
+                                        Handle_A(txt);
+                                        break;
+                                    case 'B':
+                                        Handle_B(txt);
+                                        break;
+                                    case 'C':
+                                        Handle_C(txt);
+                                        break;
+                                    case 'E':
+                                        Handle_E(txt);
+                                        break;
+                                    case 'F':
+                                        Handle_F(txt);
+                                        break;
+                                    case 'I':
+                                        Handle_I(txt);
+                                        break;
+                                    case 'R':
+                                        Handle_R(txt);
+                                        break;
+                                    case 'T':
+                                        Handle_T(txt);
+                                        break;
+                                    case 'V':
+                                        Handle_V(txt);
+                                        break;
+                                    case 'X':
+                                        Handle_X(txt);
+                                        break;
+                                    default:
+                                        if (dl >= e_Debug_Level.dl_DebugLevel_1)
+                                        {
+                                            callback_Send_Message(e_Callback_Message_Direction.cmd_Receive, "UNKN:" + txt);
+                                        }
+                                        // An unknown character abandons the rest of the batch, not
+                                        // only that character.
+                                        return;
+                                }
                             }
                         }
                     }
-                }
 
-                txt = "";
+                    txt = "";
+                }
 
             }
 
@@ -682,19 +691,19 @@ namespace PriteTra
                         }
                         break;
                     case e_Probe_Data_Element.pde_Protocol:
-                        // Takes the character after the first 'P'. If there is no 'P', j is -1 and
-                        // the first character is returned.
+                        // Takes the character after the first 'P'. Without a 'P' the result is
+                        // empty.
                         j = s_Probe_Data_String.IndexOf("P");
-                        if (s_Probe_Data_String.Length > j + 2)
+                        if ((j > -1) && (s_Probe_Data_String.Length > j + 2))
                         {
                               s_r = s_Probe_Data_String.Substring(j + 1, 1);
                         }
                        break;
                     case e_Probe_Data_Element.pde_Error_Code:
-                        // Takes two characters after the first 'E'. Here too j = -1 reads from the
-                        // start of the string.
+                        // Takes two characters after the first 'E'. Here too, without an 'E' the
+                        // result is empty.
                         j = s_Probe_Data_String.IndexOf("E");
-                        if (s_Probe_Data_String.Length > j + 3)
+                        if ((j > -1) && (s_Probe_Data_String.Length > j + 3))
                         {
                             s_r = s_Probe_Data_String.Substring(j + 1, 2);
                         }

@@ -180,11 +180,12 @@ namespace PriteTra
 		/// <summary>
 		/// Issues a GET to s_Web_Request and streams the body into the download file. Only
 		/// WebException is caught and turned into text; other exceptions (file or IO errors) reach
-		/// the caller.
+		/// the caller. The file and the response are closed either way.
 		/// </summary>
 		public bool Make_Request(ref string s_Err_Message, ref Int32 i_Err_Code)
 		{
 			bool bRetCode = true;
+			FileStream st = null;
 
 			sb = new StringBuilder();
 			s_Err_Message = "";
@@ -211,7 +212,7 @@ namespace PriteTra
 				// track the count of bytes read
 				Int64 count = 0;
 
-				FileStream st = File.OpenWrite(Definitions.defDatabaseFolder + Definitions.defXMLDownloadFileName);
+				st = File.OpenWrite(Definitions.defDatabaseFolder + Definitions.defXMLDownloadFileName);
 				// OpenWrite does not truncate. Setting the length to zero stops a shorter reply
 				// from leaving the tail of an earlier, longer file behind.
 				st.SetLength(0);
@@ -233,9 +234,6 @@ namespace PriteTra
 					}
 				}
 				st.Flush();
-				st.Close();
-				// close out file
-				response.Close();
 			}
 			catch (WebException ex)
 			{
@@ -259,6 +257,18 @@ namespace PriteTra
 				}
 				bRetCode = false;
 			}
+			finally
+			{
+				// close out file
+				if (st != null)
+				{
+					st.Close();
+				}
+				if (response != null)
+				{
+					response.Close();
+				}
+			}
 			return bRetCode;
 		}
 
@@ -272,8 +282,12 @@ namespace PriteTra
 			{
 				labelLog.Text += "Making connection." + Environment.NewLine;
 				btnMakeConnect.Text = "Abort Connect";
-				// Runs synchronously, so the log only changes between DoEvents calls.
-				Make_Connect();
+				// Runs synchronously, so the log only changes between DoEvents calls. A failed
+				// step gives the button back its first text, so the load can be tried again.
+				if (!Make_Connect() && btnMakeConnect.Text == "Abort Connect")
+				{
+					btnMakeConnect.Text = "1. Make Connect";
+				}
 				return;
 			}
 			//otherwise, we are connected, now abort

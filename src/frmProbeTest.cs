@@ -80,10 +80,15 @@ namespace PriteTra {
             String s1 = "Using Probe Com Port: " + GlobalVars.s_Probe_Com_Port;
             UpdateLogText(s1);
 
-            pc = new ProbeComm(GlobalVars.s_Probe_Com_Port, true, 115200);
-
             String s_Error = "";
             bool b_Result;
+
+            // Key 1 can start again while a test runs: the port it opened is closed first.
+            if (pc != null) {
+                pc.ClosePort(ref s_Error);
+            }
+
+            pc = new ProbeComm(GlobalVars.s_Probe_Com_Port, true, 115200);
 
             ProbeComm.e_Debug_Level e_Debug = ProbeComm.e_Debug_Level.dl_NoDebug;
 
@@ -214,7 +219,7 @@ namespace PriteTra {
         }
         private void frmProbeTest_KeyDown(object sender, KeyEventArgs e) {
             if (e.KeyCode == Keys.D0) {
-                this.Close();
+                btnClose_Click(sender, e);
             }
 
             if (e.KeyCode == Keys.D1) {

@@ -2,6 +2,8 @@ using System;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Runtime.InteropServices;
+using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using Xunit;
@@ -82,7 +84,7 @@ namespace PriteTra.Tests
         }
 
         [Fact]
-        public void Load_routes_stops_without_settings_service_or_load_file()
+        public void Load_routes_stops_without_settings_service_or_load_file_and_can_be_tried_again()
         {
             TestDb.Fresh();
             GlobalVars.s_Sync_IP_Address = "";
@@ -95,11 +97,48 @@ namespace PriteTra.Tests
 
             GlobalVars.s_Sync_IP_Address = "127.0.0.1";
             GlobalVars.s_Sync_Port = FreePort().ToString();
-            Assert.Contains("Failed to Make Request", Load());
+            load = new frmLoadRoutes();
+            Priv.Call(load, "Handle_MakeConnect");
+            Assert.Contains("Failed to Make Request", Priv.Get<Label>(load, "labelLog").Text);
+            Assert.Equal("1. Make Connect", Priv.Get<Button>(load, "btnMakeConnect").Text);
 
             StartSync(false);
-            Assert.Contains("The load file DOES NOT exist.", Load());
+            Priv.Call(load, "Handle_MakeConnect");
+            Assert.Contains("The load file DOES NOT exist.", Priv.Get<Label>(load, "labelLog").Text);
             Assert.Equal(0, TestDb.Count("Route", "1 = 1"));
+        }
+
+        [DllImport("libc")]
+        private static extern int readlink(string path, byte[] buffer, int size);
+
+        [Fact]
+        public void A_download_reset_midway_fails_and_leaves_the_download_file_closed()
+        {
+            string folder = TestDb.Fresh();
+            TcpListener server = new TcpListener(IPAddress.Loopback, 0);
+            server.Start();
+            new Thread(() =>
+            {
+                using (Socket s = server.AcceptSocket())
+                {
+                    s.Receive(new byte[4096]);
+                    s.Send(Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Length: 1000\r\n\r\n<partial"));
+                    Thread.Sleep(200);
+                    // Closing with no linger resets the connection in the middle of the body.
+                    s.LingerState = new LingerOption(true, 0);
+                }
+            }) { IsBackground = true }.Start();
+            GlobalVars.s_Sync_IP_Address = "127.0.0.1";
+            GlobalVars.s_Sync_Port = ((IPEndPoint)server.LocalEndpoint).Port.ToString();
+
+            Assert.Contains("Failed to Make Request", Load());
+            server.Stop();
+            byte[] link = new byte[4096];
+            foreach (string fd in Directory.GetFiles("/proc/self/fd"))
+            {
+                int n = readlink(fd, link, link.Length);
+                Assert.NotEqual(folder + Definitions.defXMLDownloadFileName, n > 0 ? Encoding.UTF8.GetString(link, 0, n) : "");
+            }
         }
 
         [Fact]
@@ -146,6 +185,7 @@ namespace PriteTra.Tests
                 TestDb.Create();
                 string served = StartSync(true);
                 Load();
+                TestDb.Route();
                 MeterItemClass mi = new MeterItemClass { s_RouteNo = "R101", s_AccountID = "1003", s_Service_No = "01", i_Raw_Reading = 23, i_Reading = 2300 };
                 Assert.True(GlobalVars.dbi.ApplyReading(mi, ref s_Err, ref i_Err));
 
@@ -156,11 +196,11 @@ namespace PriteTra.Tests
                 }
                 Assert.Contains("Unloaded as sequence: 01", log);
                 Assert.Contains("Routes were unloaded but not archived.", log);
-                Assert.Equal(2, TestDb.Count("Route", "d_Returned_From_Collector < '2002-01-01'"));
+                Assert.Equal(3, TestDb.Count("Route", "d_Returned_From_Collector < '2002-01-01'"));
                 string upload = File.ReadAllText(Path.Combine(served, SyncServer.Program.UploadFilePrefix + "01.xml"));
                 Assert.Contains("<s_AccountID>1003</s_AccountID>", upload);
                 Assert.Contains("<i_Reading>2300</i_Reading>", upload);
-                Assert.Equal(2, new System.Xml.XmlDocument { InnerXml = upload }.GetElementsByTagName("Route").Count);
+                Assert.Equal(3, new System.Xml.XmlDocument { InnerXml = upload }.SelectNodes("/UnloadFile/Route/Meter_List").Count);
 
                 using (new Dialogs(Dialogs.Press("Yes")))
                 {

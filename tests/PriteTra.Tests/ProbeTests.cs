@@ -64,7 +64,7 @@ namespace PriteTra.Tests
             data.Clear();
             Priv.Call(pc, "Handle_I", "I0013;IB7788;RB012345\r");
             Assert.Contains("P7788", data);
-            Assert.DoesNotContain(data, d => d.StartsWith("R"));
+            Assert.DoesNotContain(data, d => d.StartsWith("R") || d.StartsWith("L") || d.StartsWith("E"));
         }
 
         [Fact]
@@ -105,7 +105,7 @@ namespace PriteTra.Tests
         }
 
         [Fact]
-        public void Probe_Test_starts_only_with_a_port_and_reports_one_that_will_not_open()
+        public void Probe_Test_starts_only_with_a_port_reports_one_that_will_not_open_and_key_0_closes_it()
         {
             using (frmProbeTest test = new frmProbeTest())
             {
@@ -129,7 +129,13 @@ namespace PriteTra.Tests
                 Assert.Contains("Probe Comm Port Closed", log.Text);
                 Priv.Call(test, "Handle_Clear");
                 Assert.Equal("", log.Text);
-                Priv.Call(test, "btnClose_Click", test, EventArgs.Empty);
+
+                // No port opens here, so the test stands in an open one for key 0 to close.
+                ProbeComm open = Probe();
+                open.b_Port_Open = true;
+                Priv.Set(test, "pc", open);
+                Priv.Call(test, "frmProbeTest_KeyDown", test, new KeyEventArgs(Keys.D0));
+                Assert.False(open.b_Port_Open);
                 Assert.True(test.IsDisposed || !test.Visible);
             }
         }
