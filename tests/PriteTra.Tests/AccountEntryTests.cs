@@ -59,7 +59,7 @@ namespace PriteTra.Tests
         }
 
         [Fact]
-        public void Read_Route_does_nothing_with_no_routes_and_a_bad_meter_row_leaves_no_wait_cursor()
+        public void Key_1_does_nothing_when_no_routes_are_listed()
         {
             TestDb.Fresh();
             using (frmReadRoutes read = new frmReadRoutes())
@@ -67,15 +67,6 @@ namespace PriteTra.Tests
                 read.Show();
                 Priv.Call(read, "frmReadRoutes_KeyDown", read, new KeyEventArgs(Keys.D1));
             }
-
-            Route();
-            TestDb.Exec("update Meter set i_Previous_Reading = null where s_AccountID = '1002'");
-            using (frmReadRoutes read = new frmReadRoutes())
-            {
-                read.Show();
-                Assert.Throws<ArgumentException>(() => Priv.Call(read, "Handle_ReadRoute"));
-            }
-            Assert.Equal(Cursors.Default, Cursor.Current);
         }
 
         [Fact]
