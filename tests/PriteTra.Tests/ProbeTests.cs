@@ -49,6 +49,9 @@ namespace PriteTra.Tests
                 finally
                 {
                     Priv.Set(port, "is_open", false);
+                    // The stand-in stream must not close this descriptor's number when it is
+                    // finalized: by then the number may belong to the display or a later file.
+                    GC.SuppressFinalize(stream);
                 }
             }
         }
