@@ -22,7 +22,7 @@ namespace PriteTra
         private Label labelValHighRead;
         private Label labelValPrevRead;
         private Button btnClose;
-        private Label label1;
+        private Label labelCurrRead;
         private Label labelValCurrRead;
         public MeterItemClass mi;
         public bool b_Audit_Success;
@@ -57,7 +57,7 @@ namespace PriteTra
             this.labelValHighRead = new System.Windows.Forms.Label();
             this.labelValPrevRead = new System.Windows.Forms.Label();
             this.btnClose = new System.Windows.Forms.Button();
-            this.label1 = new System.Windows.Forms.Label();
+            this.labelCurrRead = new System.Windows.Forms.Label();
             this.labelValCurrRead = new System.Windows.Forms.Label();
             this.SuspendLayout();
             // 
@@ -125,13 +125,13 @@ namespace PriteTra
             this.btnClose.Text = "0. Close";
             this.btnClose.Click += new System.EventHandler(this.btnClose_Click);
             // 
-            // label1
+            // labelCurrRead
             // 
-            this.label1.Font = new System.Drawing.Font("Tahoma", 12F, System.Drawing.FontStyle.Bold);
-            this.label1.Location = new System.Drawing.Point(13, 13);
-            this.label1.Name = "label1";
-            this.label1.Size = new System.Drawing.Size(103, 18);
-            this.label1.Text = "Curr Read:";
+            this.labelCurrRead.Font = new System.Drawing.Font("Tahoma", 12F, System.Drawing.FontStyle.Bold);
+            this.labelCurrRead.Location = new System.Drawing.Point(13, 13);
+            this.labelCurrRead.Name = "labelCurrRead";
+            this.labelCurrRead.Size = new System.Drawing.Size(103, 18);
+            this.labelCurrRead.Text = "Curr Read:";
             // 
             // labelValCurrRead
             // 
@@ -148,7 +148,7 @@ namespace PriteTra
             this.AutoScroll = true;
             this.ClientSize = new System.Drawing.Size(240, 294);
             this.Controls.Add(this.labelValCurrRead);
-            this.Controls.Add(this.label1);
+            this.Controls.Add(this.labelCurrRead);
             this.Controls.Add(this.btnClose);
             this.Controls.Add(this.labelValLowRead);
             this.Controls.Add(this.label2);

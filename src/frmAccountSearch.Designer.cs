@@ -31,7 +31,7 @@ namespace PriteTra
         private void InitializeComponent()
         {
             this.textSearch = new System.Windows.Forms.TextBox();
-            this.label1 = new System.Windows.Forms.Label();
+            this.labelSearch = new System.Windows.Forms.Label();
             this.buttonSearchName = new System.Windows.Forms.Button();
             this.buttonAddress = new System.Windows.Forms.Button();
             this.buttonSearchMeterSN = new System.Windows.Forms.Button();
@@ -49,14 +49,14 @@ namespace PriteTra
             this.textSearch.Name = "textSearch";
             this.textSearch.Size = new System.Drawing.Size(133, 21);
             this.textSearch.TabIndex = 0;
-            this.textSearch.TextChanged += new System.EventHandler(this.textBox1_TextChanged);
+            this.textSearch.TextChanged += new System.EventHandler(this.textSearch_TextChanged);
             // 
-            // label1
+            // labelSearch
             // 
-            this.label1.Location = new System.Drawing.Point(4, 3);
-            this.label1.Name = "label1";
-            this.label1.Size = new System.Drawing.Size(33, 20);
-            this.label1.Text = "Text:";
+            this.labelSearch.Location = new System.Drawing.Point(4, 3);
+            this.labelSearch.Name = "labelSearch";
+            this.labelSearch.Size = new System.Drawing.Size(33, 20);
+            this.labelSearch.Text = "Text:";
             // 
             // buttonSearchName
             // 
@@ -158,7 +158,7 @@ namespace PriteTra
             this.Controls.Add(this.buttonSearchMeterSN);
             this.Controls.Add(this.buttonAddress);
             this.Controls.Add(this.buttonSearchName);
-            this.Controls.Add(this.label1);
+            this.Controls.Add(this.labelSearch);
             this.Controls.Add(this.textSearch);
             this.Name = "frmAccountSearch";
             this.Text = "Locate Account";
@@ -170,7 +170,7 @@ namespace PriteTra
         #endregion
 
         private System.Windows.Forms.TextBox textSearch;
-        private System.Windows.Forms.Label label1;
+        private System.Windows.Forms.Label labelSearch;
         private System.Windows.Forms.Button buttonSearchName;
         private System.Windows.Forms.Button buttonAddress;
         private System.Windows.Forms.Button buttonSearchMeterSN;

@@ -75,7 +75,7 @@ namespace PriteTra
         {            
         }
 
-        private void textBox1_TextChanged(object sender, EventArgs e)
+        private void textSearch_TextChanged(object sender, EventArgs e)
         {          
         }
 

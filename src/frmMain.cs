@@ -14,10 +14,10 @@ namespace PriteTra
 		private System.Windows.Forms.MainMenu mainMenu1;
 		private System.Windows.Forms.Button btnLoadRoutes;
 		private System.Windows.Forms.Button btnReadRoutes;
-		private System.Windows.Forms.Button button1;
+		private System.Windows.Forms.Button btnUnloadRoutes;
 		private System.Windows.Forms.Button btnSettings;
 		private System.Windows.Forms.Button btnProbeTest;
-		private System.Windows.Forms.Button btn;
+		private System.Windows.Forms.Button btnUnarchiveRoutes;
 		/// <summary>
 		/// Required designer variable.
 		/// </summary>
@@ -256,7 +256,7 @@ namespace PriteTra
 			f_Load.Show();
 		}
 
-		private void button1_Click(object sender, System.EventArgs e)
+		private void btnUnloadRoutes_Click(object sender, System.EventArgs e)
 		{
 			frmUnloadRoutes				f_Unload = new frmUnloadRoutes();
 
@@ -277,7 +277,7 @@ namespace PriteTra
 			f_Test.Show();
 		}
 
-		private void btn_Click(object sender, System.EventArgs e)
+		private void btnUnarchiveRoutes_Click(object sender, System.EventArgs e)
 		{
 			frmUnarchiveRoutes					f_Unarchive = new frmUnarchiveRoutes();
 
@@ -392,10 +392,10 @@ namespace PriteTra
 			this.mainMenu1 = new System.Windows.Forms.MainMenu();
 			this.btnLoadRoutes = new System.Windows.Forms.Button();
 			this.btnReadRoutes = new System.Windows.Forms.Button();
-			this.button1 = new System.Windows.Forms.Button();
+			this.btnUnloadRoutes = new System.Windows.Forms.Button();
 			this.btnSettings = new System.Windows.Forms.Button();
 			this.btnProbeTest = new System.Windows.Forms.Button();
-			this.btn = new System.Windows.Forms.Button();
+			this.btnUnarchiveRoutes = new System.Windows.Forms.Button();
 			this.labelRouteReading = new System.Windows.Forms.Label();
 			this.labelSetupAndArchiving = new System.Windows.Forms.Label();
 			this.btnExit = new System.Windows.Forms.Button();
@@ -422,14 +422,14 @@ namespace PriteTra
 			this.btnReadRoutes.Text = "2. Read Routes";
 			this.btnReadRoutes.Click += new System.EventHandler(this.btnReadRoutes_Click);
 			// 
-			// button1
+			// btnUnloadRoutes
 			// 
-			this.button1.Location = new System.Drawing.Point(77, 89);
-			this.button1.Name = "button1";
-			this.button1.Size = new System.Drawing.Size(149, 27);
-			this.button1.TabIndex = 2;
-			this.button1.Text = "3. Unload Routes";
-			this.button1.Click += new System.EventHandler(this.button1_Click);
+			this.btnUnloadRoutes.Location = new System.Drawing.Point(77, 89);
+			this.btnUnloadRoutes.Name = "btnUnloadRoutes";
+			this.btnUnloadRoutes.Size = new System.Drawing.Size(149, 27);
+			this.btnUnloadRoutes.TabIndex = 2;
+			this.btnUnloadRoutes.Text = "3. Unload Routes";
+			this.btnUnloadRoutes.Click += new System.EventHandler(this.btnUnloadRoutes_Click);
 			// 
 			// btnSettings
 			// 
@@ -449,15 +449,15 @@ namespace PriteTra
 			this.btnProbeTest.Text = "5. Probe Test";
 			this.btnProbeTest.Click += new System.EventHandler(this.btnProbeTest_Click);
 			// 
-			// btn
+			// btnUnarchiveRoutes
 			// 
-			this.btn.Location = new System.Drawing.Point(77, 208);
-			this.btn.Name = "btn";
-			this.btn.Size = new System.Drawing.Size(149, 27);
-			this.btn.TabIndex = 5;
-			this.btn.Text = "6. Unarchive Routes";
-			this.btn.Visible = false;
-			this.btn.Click += new System.EventHandler(this.btn_Click);
+			this.btnUnarchiveRoutes.Location = new System.Drawing.Point(77, 208);
+			this.btnUnarchiveRoutes.Name = "btnUnarchiveRoutes";
+			this.btnUnarchiveRoutes.Size = new System.Drawing.Size(149, 27);
+			this.btnUnarchiveRoutes.TabIndex = 5;
+			this.btnUnarchiveRoutes.Text = "6. Unarchive Routes";
+			this.btnUnarchiveRoutes.Visible = false;
+			this.btnUnarchiveRoutes.Click += new System.EventHandler(this.btnUnarchiveRoutes_Click);
 			// 
 			// labelRouteReading
 			// 
@@ -516,10 +516,10 @@ namespace PriteTra
 			this.Controls.Add(this.btnExit);
 			this.Controls.Add(this.labelSetupAndArchiving);
 			this.Controls.Add(this.labelRouteReading);
-			this.Controls.Add(this.btn);
+			this.Controls.Add(this.btnUnarchiveRoutes);
 			this.Controls.Add(this.btnProbeTest);
 			this.Controls.Add(this.btnSettings);
-			this.Controls.Add(this.button1);
+			this.Controls.Add(this.btnUnloadRoutes);
 			this.Controls.Add(this.btnReadRoutes);
 			this.Controls.Add(this.btnLoadRoutes);
 			this.KeyPreview = true;

@@ -20,7 +20,7 @@ namespace PriteTra {
         private System.Windows.Forms.Label lblPadIDText;
         private System.Windows.Forms.Label lblReadingText;
         private System.Windows.Forms.Label lblErrorText;
-        private System.Windows.Forms.Label label1;
+        private System.Windows.Forms.Label lblMsgSeq;
         private System.Windows.Forms.Label labMsgSeqText;
 
         /// <summary>
@@ -58,7 +58,7 @@ namespace PriteTra {
             this.lblPadIDText = new System.Windows.Forms.Label();
             this.lblReadingText = new System.Windows.Forms.Label();
             this.lblErrorText = new System.Windows.Forms.Label();
-            this.label1 = new System.Windows.Forms.Label();
+            this.lblMsgSeq = new System.Windows.Forms.Label();
             this.labMsgSeqText = new System.Windows.Forms.Label();
             this.SuspendLayout();
             //
@@ -169,13 +169,13 @@ namespace PriteTra {
             this.lblErrorText.Name = "lblErrorText";
             this.lblErrorText.Size = new System.Drawing.Size(158, 15);
             //
-            // label1
+            // lblMsgSeq
             //
-            this.label1.Location = new System.Drawing.Point(126, 151);
-            this.label1.Name = "label1";
-            this.label1.Size = new System.Drawing.Size(55, 15);
-            this.label1.Text = "Msg Seq:";
-            this.label1.ParentChanged += new System.EventHandler(this.label1_ParentChanged);
+            this.lblMsgSeq.Location = new System.Drawing.Point(126, 151);
+            this.lblMsgSeq.Name = "lblMsgSeq";
+            this.lblMsgSeq.Size = new System.Drawing.Size(55, 15);
+            this.lblMsgSeq.Text = "Msg Seq:";
+            this.lblMsgSeq.ParentChanged += new System.EventHandler(this.lblMsgSeq_ParentChanged);
             //
             // labMsgSeqText
             //
@@ -190,7 +190,7 @@ namespace PriteTra {
             this.AutoScroll = true;
             this.ClientSize = new System.Drawing.Size(240, 294);
             this.Controls.Add(this.labMsgSeqText);
-            this.Controls.Add(this.label1);
+            this.Controls.Add(this.lblMsgSeq);
             this.Controls.Add(this.lblErrorText);
             this.Controls.Add(this.lblReadingText);
             this.Controls.Add(this.lblPadIDText);

@@ -237,7 +237,7 @@ namespace PriteTra {
         }
 
 
-        private void label1_ParentChanged(object sender, EventArgs e) {
+        private void lblMsgSeq_ParentChanged(object sender, EventArgs e) {
 
         }
     }

@@ -18,7 +18,7 @@ namespace PriteTra
         private System.Windows.Forms.TextBox txtIPAddress;
         private System.Windows.Forms.Label labelPort;
         private System.Windows.Forms.TextBox txtPort;
-        private System.Windows.Forms.Label label1;
+        private System.Windows.Forms.Label labelProbePort;
         private System.Windows.Forms.ComboBox cmbProbePort;
 
         /// <summary>
@@ -53,7 +53,7 @@ namespace PriteTra
             this.txtIPAddress = new System.Windows.Forms.TextBox();
             this.labelPort = new System.Windows.Forms.Label();
             this.txtPort = new System.Windows.Forms.TextBox();
-            this.label1 = new System.Windows.Forms.Label();
+            this.labelProbePort = new System.Windows.Forms.Label();
             this.cmbProbePort = new System.Windows.Forms.ComboBox();
             this.SuspendLayout();
             // 
@@ -137,12 +137,12 @@ namespace PriteTra
             this.txtPort.Size = new System.Drawing.Size(53, 21);
             this.txtPort.TabIndex = 13;
             // 
-            // label1
+            // labelProbePort
             // 
-            this.label1.Location = new System.Drawing.Point(10, 160);
-            this.label1.Name = "label1";
-            this.label1.Size = new System.Drawing.Size(68, 20);
-            this.label1.Text = "Probe Port:";
+            this.labelProbePort.Location = new System.Drawing.Point(10, 160);
+            this.labelProbePort.Name = "labelProbePort";
+            this.labelProbePort.Size = new System.Drawing.Size(68, 20);
+            this.labelProbePort.Text = "Probe Port:";
             // 
             // cmbProbePort
             // 
@@ -158,7 +158,7 @@ namespace PriteTra
             this.AutoScroll = true;
             this.ClientSize = new System.Drawing.Size(240, 294);
             this.Controls.Add(this.cmbProbePort);
-            this.Controls.Add(this.label1);
+            this.Controls.Add(this.labelProbePort);
             this.Controls.Add(this.txtPort);
             this.Controls.Add(this.labelPort);
             this.Controls.Add(this.txtIPAddress);
