@@ -221,16 +221,16 @@ namespace PriteTra
 				using (Stream stream = response.GetResponseStream())
 				{
 					// read from the input stream in 1K chunks and save to the output stream
-					int reader = stream.Read(buffer, 0, buffer.Length);
+					int bytesRead = stream.Read(buffer, 0, buffer.Length);
 
 					// Read returns 0 only at end of stream, so a partial chunk is still written in
 					// full.
-					while (reader > 0)
+					while (bytesRead > 0)
 					{
 						// write to  to our file
-						st.Write(buffer, 0, reader);
-						count += reader;
-						reader = stream.Read(buffer, 0, buffer.Length);
+						st.Write(buffer, 0, bytesRead);
+						count += bytesRead;
+						bytesRead = stream.Read(buffer, 0, buffer.Length);
 					}
 				}
 				st.Flush();
@@ -360,7 +360,7 @@ namespace PriteTra
 
 			string sDataReturn = "";
 			string sCommand = "";
-			string sSelect, sCol1, sSetting_Value = "";
+			string sTableName, sCol1, sSetting_Value = "";
 			bool bRouteProcessOk = true;
 
 			iCount_Route_Updated = iCount_Route_Added = 0;
@@ -486,12 +486,12 @@ namespace PriteTra
 
 						// write setting into local SQLCE
 						// first lets see if it currently exists
-						sSelect = "Setting";
+						sTableName = "Setting";
 						sCol1 = "s_Code";
 						// Setting row 1024 holds AutoFillZeroReading as "true" or "false" in
 						// s_Code. An existing row is updated, otherwise a new one is inserted.
 						sCommand = "i_SettingID = " + string.Format("{0}", 1024);
-						if (GlobalVars.dbi.SelectReturnStringCol(sSelect, sCommand, sCol1, ref sSetting_Value, ref sErrMessage, ref iErrCode))
+						if (GlobalVars.dbi.SelectReturnStringCol(sTableName, sCommand, sCol1, ref sSetting_Value, ref sErrMessage, ref iErrCode))
 						{
 							// we are here, then the record exists
 							sCommand = "update Setting set s_Code = '" + sDataReturn + "' where i_SettingID = " +
@@ -538,12 +538,12 @@ namespace PriteTra
 
 						// write setting into local SQLCE
 						// first lets see if it currently exists
-						sSelect = "Setting";
+						sTableName = "Setting";
 						sCol1 = "s_Code";
 						// Setting row 1025 holds PromptForPartialUploads, with the same
 						// update-or-insert rule as row 1024.
 						sCommand = "i_SettingID = " + string.Format("{0}", 1025);
-						if (GlobalVars.dbi.SelectReturnStringCol(sSelect, sCommand, sCol1, ref sSetting_Value, ref sErrMessage, ref iErrCode))
+						if (GlobalVars.dbi.SelectReturnStringCol(sTableName, sCommand, sCol1, ref sSetting_Value, ref sErrMessage, ref iErrCode))
 						{
 							// we are here, then the record exists
 							sCommand = "update Setting set s_Code = '" + sDataReturn + "' where i_SettingID = " +

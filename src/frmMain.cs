@@ -153,15 +153,15 @@ namespace PriteTra
 			string				s_Table = "Setting";
 			string				s_Value = "";
 			string				s_Column = "s_Code";
-			string				s_Status = "";
-			int					i_found = 0;
+			string				s_Err = "";
+			int					i_Err_Code = 0;
 			string				s_Where;
 
 			
 			// Sync IP Address
 			s_Where = "i_SettingID = " + String.Format("{0}", 1021);
 			if (GlobalVars.dbi.SelectReturnStringCol(s_Table, s_Where, s_Column,
-				ref s_Value, ref s_Status, ref i_found))
+				ref s_Value, ref s_Err, ref i_Err_Code))
 			{
 				GlobalVars.s_Sync_IP_Address = s_Value;
 			}
@@ -173,7 +173,7 @@ namespace PriteTra
 			// Sync Port #
 			s_Where = "i_SettingID = " + String.Format("{0}", 1022);
 			if (GlobalVars.dbi.SelectReturnStringCol(s_Table, s_Where, s_Column,
-				ref s_Value, ref s_Status, ref i_found))
+				ref s_Value, ref s_Err, ref i_Err_Code))
 			{
 				GlobalVars.s_Sync_Port = s_Value;
 			}
@@ -185,7 +185,7 @@ namespace PriteTra
 			// Probe Com Port name
 			s_Where = "i_SettingID = " + String.Format("{0}", 1023);
 			if (GlobalVars.dbi.SelectReturnStringCol(s_Table, s_Where, s_Column,
-				ref s_Value, ref s_Status, ref i_found))
+				ref s_Value, ref s_Err, ref i_Err_Code))
 			{
 				GlobalVars.s_Probe_Com_Port = s_Value;
 			}
@@ -197,7 +197,7 @@ namespace PriteTra
 			// Auto Fill Zero Readings
 			s_Where = "i_SettingID = " + String.Format("{0}", 1024);
 			if (GlobalVars.dbi.SelectReturnStringCol(s_Table, s_Where, s_Column,
-				ref s_Value, ref s_Status, ref i_found))
+				ref s_Value, ref s_Err, ref i_Err_Code))
 			{
 				// Only the exact lowercase string "true" sets the flag, so "True" or "1" read as
 				// false.
@@ -218,7 +218,7 @@ namespace PriteTra
 			// Prompt For Partial Uploads
 			s_Where = "i_SettingID = " + String.Format("{0}", 1025);
 			if (GlobalVars.dbi.SelectReturnStringCol(s_Table, s_Where, s_Column,
-				ref s_Value, ref s_Status, ref i_found))
+				ref s_Value, ref s_Err, ref i_Err_Code))
 			{
 				if (s_Value == "true")
 				{

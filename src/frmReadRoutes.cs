@@ -573,8 +573,8 @@ namespace PriteTra
 			string s_ColumnNameList="s_AccountID,s_Service_No,s_Name,s_Address1,s_Address2,s_Customer_Information,s_Meter_Status,s_Meter_Type,i_Meter_Read_Sequence,s_Meter_Category,s_Read_Direction,i_Number_Of_Dials,s_Read_Method,i_Previous_Reading,i_High_Reading,i_Low_Reading, s_ERT_ID,s_Tag_ID,s_Reader_Note,s_MeterID,s_Read_Status,i_Reading,d_ReadingDateTime,s_ReaderID,s_Skip_Code,s_Trouble_Code01,s_Trouble_Code02,s_Trouble_Code03,s_Trouble_Code04,s_Trouble_Code05,s_Trouble_Code06";
 			// Rows arrive in read-sequence order, which is the order account entry receives them.
 			string s_OrderByClause="i_Meter_Read_Sequence";
-			string s_ReturnValue="";
-			int i_ReturnRows=0;
+			string s_Err_Message="";
+			int i_Err_Code=0;
 			
 			SqlCeDataReader reader=null;
 
@@ -590,7 +590,7 @@ namespace PriteTra
 			// after the clear above.
 			try
 			{
-				b_ReturnCode=GlobalVars.dbi.SelectReturnReader(s_TableName,s_WhereClause,s_ColumnNameList,s_OrderByClause,ref reader, ref s_ReturnValue, ref i_ReturnRows);
+				b_ReturnCode=GlobalVars.dbi.SelectReturnReader(s_TableName,s_WhereClause,s_ColumnNameList,s_OrderByClause,ref reader, ref s_Err_Message, ref i_Err_Code);
 
 				if(b_ReturnCode==true)
 				{
@@ -662,8 +662,8 @@ namespace PriteTra
 		string s_WhereClause="d_Returned_From_Collector < '2002-01-01'";
 		string s_ColumnNameList="s_RouteNo,d_Created, i_Meter_Count, i_Processed_Count,i_Skipped_Count,i_Missed_Count, i_Keyed_Read_Count, i_Probe_Read_Count, i_RF_Read_Count";
 		string s_OrderByClause="";
-		string s_ReturnValue="";
-		int i_ReturnRows=0;
+		string s_Err_Message="";
+		int i_Err_Code=0;
 		String s;
 		
 		SqlCeDataReader reader=null;
@@ -677,7 +677,7 @@ namespace PriteTra
 
 		try
 		{
-			b_ReturnCode=GlobalVars.dbi.SelectReturnReader(s_TableName,s_WhereClause,s_ColumnNameList,s_OrderByClause,ref reader, ref s_ReturnValue, ref i_ReturnRows);
+			b_ReturnCode=GlobalVars.dbi.SelectReturnReader(s_TableName,s_WhereClause,s_ColumnNameList,s_OrderByClause,ref reader, ref s_Err_Message, ref i_Err_Code);
 
 			if(b_ReturnCode==true)
 			{
@@ -723,8 +723,8 @@ namespace PriteTra
 		string s_WhereClause="s_Code_Type in ('S','T')";
 		string s_ColumnNameList="s_Code, s_Descr, s_Code_Type";
 		string s_OrderByClause="";
-		string s_ReturnValue="";
-		int i_ReturnRows=0;
+		string s_Err_Message="";
+		int i_Err_Code=0;
 		
 		SqlCeDataReader reader=null;
 		DataRow row;
@@ -734,7 +734,7 @@ namespace PriteTra
 		// Clear the table first!!!!!
 		dtCode.Rows.Clear();
 
-		b_ReturnCode=GlobalVars.dbi.SelectReturnReader(s_TableName,s_WhereClause,s_ColumnNameList,s_OrderByClause,ref reader, ref s_ReturnValue, ref i_ReturnRows);
+		b_ReturnCode=GlobalVars.dbi.SelectReturnReader(s_TableName,s_WhereClause,s_ColumnNameList,s_OrderByClause,ref reader, ref s_Err_Message, ref i_Err_Code);
 
 		if(b_ReturnCode==true)
 		{

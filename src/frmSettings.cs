@@ -337,7 +337,7 @@ namespace PriteTra
 
             string sColName = "s_Code";
             string sData = "";
-            int iLen = 0;
+            int iErrorNumber = 0;
             string sErrorDescr = "";
 
             // Each setting lives in its own Setting row, keyed by i_SettingID: 1021 holds the sync
@@ -345,7 +345,7 @@ namespace PriteTra
             // frmSettings_Load. The select decides between update and insert, so each id keeps at
             // most one row written here.
             sWhere = "i_SettingID = " + string.Format("{0}", 1021);
-            if (GlobalVars.dbi.SelectReturnStringCol(sTableName, sWhere, sColName, ref sData, ref sErrorDescr, ref iLen))
+            if (GlobalVars.dbi.SelectReturnStringCol(sTableName, sWhere, sColName, ref sData, ref sErrorDescr, ref iErrorNumber))
             {
                 // The global value is set before the write, so it changes even if the write then
                 // fails. The update and insert branches both do this.
@@ -355,7 +355,7 @@ namespace PriteTra
                 string sCmd = "update Setting set s_Code = '" + txtIPAddress.Text.Replace("'", "''") + "' where i_SettingID = " +
                     string.Format("{0}", 1021);
 
-                if (!GlobalVars.dbi.ExecuteNonQuery(sCmd, ref sErrorDescr, ref iLen))
+                if (!GlobalVars.dbi.ExecuteNonQuery(sCmd, ref sErrorDescr, ref iErrorNumber))
                 {
                     System.Windows.Forms.MessageBox.Show("Could not update Sync IP Address");
                 }
@@ -366,20 +366,20 @@ namespace PriteTra
                 string sCmd = "insert into Setting (i_SettingID, s_Code) values (" +
                     string.Format("{0}", 1021) + ", '" + txtIPAddress.Text.Replace("'", "''") + "')";
 
-                if (!GlobalVars.dbi.ExecuteNonQuery(sCmd, ref sErrorDescr, ref iLen))
+                if (!GlobalVars.dbi.ExecuteNonQuery(sCmd, ref sErrorDescr, ref iErrorNumber))
                 {
                     System.Windows.Forms.MessageBox.Show("Could not update Sync IP Address");
                 }
             }
 
             sWhere = "i_SettingID = " + string.Format("{0}", 1022);
-            if (GlobalVars.dbi.SelectReturnStringCol(sTableName, sWhere, sColName, ref sData, ref sErrorDescr, ref iLen))
+            if (GlobalVars.dbi.SelectReturnStringCol(sTableName, sWhere, sColName, ref sData, ref sErrorDescr, ref iErrorNumber))
             {
                 GlobalVars.s_Sync_Port = txtPort.Text;
                 string sCmd = "update Setting set s_Code = '" + txtPort.Text.Replace("'", "''") + "' where i_SettingID = " +
                     string.Format("{0}", 1022);
 
-                if (!GlobalVars.dbi.ExecuteNonQuery(sCmd, ref sErrorDescr, ref iLen))
+                if (!GlobalVars.dbi.ExecuteNonQuery(sCmd, ref sErrorDescr, ref iErrorNumber))
                 {
                     System.Windows.Forms.MessageBox.Show("Could not update Sync Port");
                 }
@@ -390,7 +390,7 @@ namespace PriteTra
                 string sCmd = "insert into Setting (i_SettingID, s_Code) values (" +
                     string.Format("{0}", 1022) + ", '" + txtPort.Text.Replace("'", "''") + "')";
                 
-                if (!GlobalVars.dbi.ExecuteNonQuery(sCmd, ref sErrorDescr, ref iLen))
+                if (!GlobalVars.dbi.ExecuteNonQuery(sCmd, ref sErrorDescr, ref iErrorNumber))
                 {
                     System.Windows.Forms.MessageBox.Show("Could not update Sync Port");
                 }
@@ -403,12 +403,12 @@ namespace PriteTra
             GlobalVars.s_Probe_Com_Port = sProbeNew;
 
             sWhere = "i_SettingID = " + string.Format("{0}", 1023);
-            if (GlobalVars.dbi.SelectReturnStringCol(sTableName, sWhere, sColName, ref sData, ref sErrorDescr, ref iLen))
+            if (GlobalVars.dbi.SelectReturnStringCol(sTableName, sWhere, sColName, ref sData, ref sErrorDescr, ref iErrorNumber))
             {
                 string sCmd = "update Setting set s_Code = '" + sProbeNew.Replace("'", "''") + "' where i_SettingID = " +
                     string.Format("{0}", 1023);
 
-                if (!GlobalVars.dbi.ExecuteNonQuery(sCmd, ref sErrorDescr, ref iLen))
+                if (!GlobalVars.dbi.ExecuteNonQuery(sCmd, ref sErrorDescr, ref iErrorNumber))
                 {
                     System.Windows.Forms.MessageBox.Show("Could not update Probe Com Port");
                 }
@@ -418,7 +418,7 @@ namespace PriteTra
                 string sCmd = "insert into Setting (i_SettingID, s_Code) values (" +
                     string.Format("{0}", 1023) + ", '" + sProbeNew.Replace("'", "''") + "')";
 
-                if (!GlobalVars.dbi.ExecuteNonQuery(sCmd, ref sErrorDescr, ref iLen))
+                if (!GlobalVars.dbi.ExecuteNonQuery(sCmd, ref sErrorDescr, ref iErrorNumber))
                 {
                     System.Windows.Forms.MessageBox.Show("Could not update Probe Com Port");
                 }
@@ -507,7 +507,7 @@ namespace PriteTra
             string WHERECLAUSE;
             string sColName = "s_Code";
             string sData = "";
-            int iLen = 0;
+            int iErrorNumber = 0;
             string sErrorDescr = "";
 
             // With no database there is no Setting table to read or write, so only Create stays
@@ -527,7 +527,7 @@ namespace PriteTra
             }
 
             WHERECLAUSE = "i_SettingID = " + string.Format("{0}", 1021);
-            if (GlobalVars.dbi.SelectReturnStringCol(TABLENAME, WHERECLAUSE, sColName, ref sData, ref sErrorDescr, ref iLen))
+            if (GlobalVars.dbi.SelectReturnStringCol(TABLENAME, WHERECLAUSE, sColName, ref sData, ref sErrorDescr, ref iErrorNumber))
             {
                 txtIPAddress.Text = sData;
             }
@@ -537,7 +537,7 @@ namespace PriteTra
             }
 
             WHERECLAUSE = "i_SettingID = " + string.Format("{0}", 1022);
-            if (GlobalVars.dbi.SelectReturnStringCol(TABLENAME, WHERECLAUSE, sColName, ref sData, ref sErrorDescr, ref iLen))
+            if (GlobalVars.dbi.SelectReturnStringCol(TABLENAME, WHERECLAUSE, sColName, ref sData, ref sErrorDescr, ref iErrorNumber))
             {
                 txtPort.Text = sData;
             }
@@ -557,7 +557,7 @@ namespace PriteTra
             }
 
             WHERECLAUSE = "i_SettingID = " + string.Format("{0}", 1023);
-            if (GlobalVars.dbi.SelectReturnStringCol(TABLENAME, WHERECLAUSE, sColName, ref sData, ref sErrorDescr, ref iLen))
+            if (GlobalVars.dbi.SelectReturnStringCol(TABLENAME, WHERECLAUSE, sColName, ref sData, ref sErrorDescr, ref iErrorNumber))
             {
                 for (int ix = 0; ix < GlobalVars.al_CommPort.Count; ix++)
                 {
