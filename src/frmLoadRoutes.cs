@@ -490,12 +490,12 @@ namespace PriteTra
 						sCol1 = "s_Code";
 						// Setting row 1024 holds AutoFillZeroReading as "true" or "false" in
 						// s_Code. An existing row is updated, otherwise a new one is inserted.
-						sCommand = "i_SettingID = " + string.Format("{0}", 1024);
+						sCommand = "i_SettingID = " + (int)db.eSettingID.e_Setting_AutoZeroFillRead;
 						if (GlobalVars.dbi.SelectReturnStringCol(sTableName, sCommand, sCol1, ref sSetting_Value, ref sErrMessage, ref iErrCode))
 						{
 							// we are here, then the record exists
 							sCommand = "update Setting set s_Code = '" + sDataReturn + "' where i_SettingID = " +
-									   string.Format("{0}", 1024);
+									   (int)db.eSettingID.e_Setting_AutoZeroFillRead;
 
 							if (!GlobalVars.dbi.ExecuteNonQuery(sCommand, ref sErrMessage, ref iErrCode))
 							{
@@ -506,7 +506,7 @@ namespace PriteTra
 						{
 							// we are here, the record was not selected.  so lets insert
 							sCommand = "insert into Setting (i_SettingID, s_Code) values (" +
-									   string.Format("{0}", 1024) + ", '" +
+									   (int)db.eSettingID.e_Setting_AutoZeroFillRead + ", '" +
 									   sDataReturn + "')";
 
 							if (!GlobalVars.dbi.ExecuteNonQuery(sCommand, ref sErrMessage, ref iErrCode))
@@ -542,12 +542,12 @@ namespace PriteTra
 						sCol1 = "s_Code";
 						// Setting row 1025 holds PromptForPartialUploads, with the same
 						// update-or-insert rule as row 1024.
-						sCommand = "i_SettingID = " + string.Format("{0}", 1025);
+						sCommand = "i_SettingID = " + (int)db.eSettingID.e_Setting_PromptForPartialUploads;
 						if (GlobalVars.dbi.SelectReturnStringCol(sTableName, sCommand, sCol1, ref sSetting_Value, ref sErrMessage, ref iErrCode))
 						{
 							// we are here, then the record exists
 							sCommand = "update Setting set s_Code = '" + sDataReturn + "' where i_SettingID = " +
-									   string.Format("{0}", 1025);
+									   (int)db.eSettingID.e_Setting_PromptForPartialUploads;
 
 							if (!GlobalVars.dbi.ExecuteNonQuery(sCommand, ref sErrMessage, ref iErrCode))
 							{
@@ -558,7 +558,7 @@ namespace PriteTra
 						{
 							// we are here, the record was not selected.  so lets insert
 							sCommand = "insert into Setting (i_SettingID, s_Code) values (" +
-									   string.Format("{0}", 1025) + ", '" +
+									   (int)db.eSettingID.e_Setting_PromptForPartialUploads + ", '" +
 									   sDataReturn + "')";
 
 							if (!GlobalVars.dbi.ExecuteNonQuery(sCommand, ref sErrMessage, ref iErrCode))

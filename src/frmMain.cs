@@ -159,7 +159,7 @@ namespace PriteTra
 
 			
 			// Sync IP Address
-			s_Where = "i_SettingID = " + String.Format("{0}", 1021);
+			s_Where = "i_SettingID = " + (int)db.eSettingID.e_Setting_IPAddress;
 			if (GlobalVars.dbi.SelectReturnStringCol(s_Table, s_Where, s_Column,
 				ref s_Value, ref s_Err, ref i_Err_Code))
 			{
@@ -171,7 +171,7 @@ namespace PriteTra
 			}
 
 			// Sync Port #
-			s_Where = "i_SettingID = " + String.Format("{0}", 1022);
+			s_Where = "i_SettingID = " + (int)db.eSettingID.e_Setting_Port;
 			if (GlobalVars.dbi.SelectReturnStringCol(s_Table, s_Where, s_Column,
 				ref s_Value, ref s_Err, ref i_Err_Code))
 			{
@@ -183,7 +183,7 @@ namespace PriteTra
 			}
 
 			// Probe Com Port name
-			s_Where = "i_SettingID = " + String.Format("{0}", 1023);
+			s_Where = "i_SettingID = " + (int)db.eSettingID.e_Setting_ProbeComPort;
 			if (GlobalVars.dbi.SelectReturnStringCol(s_Table, s_Where, s_Column,
 				ref s_Value, ref s_Err, ref i_Err_Code))
 			{
@@ -195,7 +195,7 @@ namespace PriteTra
 			}
 
 			// Auto Fill Zero Readings
-			s_Where = "i_SettingID = " + String.Format("{0}", 1024);
+			s_Where = "i_SettingID = " + (int)db.eSettingID.e_Setting_AutoZeroFillRead;
 			if (GlobalVars.dbi.SelectReturnStringCol(s_Table, s_Where, s_Column,
 				ref s_Value, ref s_Err, ref i_Err_Code))
 			{
@@ -216,7 +216,7 @@ namespace PriteTra
 			}
 
 			// Prompt For Partial Uploads
-			s_Where = "i_SettingID = " + String.Format("{0}", 1025);
+			s_Where = "i_SettingID = " + (int)db.eSettingID.e_Setting_PromptForPartialUploads;
 			if (GlobalVars.dbi.SelectReturnStringCol(s_Table, s_Where, s_Column,
 				ref s_Value, ref s_Err, ref i_Err_Code))
 			{

@@ -344,7 +344,7 @@ namespace PriteTra
             // IP, 1022 the sync port and 1023 the probe port. The same ids are read in
             // frmSettings_Load. The select decides between update and insert, so each id keeps at
             // most one row written here.
-            sWhere = "i_SettingID = " + string.Format("{0}", 1021);
+            sWhere = "i_SettingID = " + (int)db.eSettingID.e_Setting_IPAddress;
             if (GlobalVars.dbi.SelectReturnStringCol(sTableName, sWhere, sColName, ref sData, ref sErrorDescr, ref iErrorNumber))
             {
                 // The global value is set before the write, so it changes even if the write then
@@ -353,7 +353,7 @@ namespace PriteTra
                 // Doubling single quotes keeps a quote typed by the user inside the SQL string
                 // literal instead of ending it.
                 string sCmd = "update Setting set s_Code = '" + txtIPAddress.Text.Replace("'", "''") + "' where i_SettingID = " +
-                    string.Format("{0}", 1021);
+                    (int)db.eSettingID.e_Setting_IPAddress;
 
                 if (!GlobalVars.dbi.ExecuteNonQuery(sCmd, ref sErrorDescr, ref iErrorNumber))
                 {
@@ -364,7 +364,7 @@ namespace PriteTra
             {
                 GlobalVars.s_Sync_IP_Address = txtIPAddress.Text;
                 string sCmd = "insert into Setting (i_SettingID, s_Code) values (" +
-                    string.Format("{0}", 1021) + ", '" + txtIPAddress.Text.Replace("'", "''") + "')";
+                    (int)db.eSettingID.e_Setting_IPAddress + ", '" + txtIPAddress.Text.Replace("'", "''") + "')";
 
                 if (!GlobalVars.dbi.ExecuteNonQuery(sCmd, ref sErrorDescr, ref iErrorNumber))
                 {
@@ -372,12 +372,12 @@ namespace PriteTra
                 }
             }
 
-            sWhere = "i_SettingID = " + string.Format("{0}", 1022);
+            sWhere = "i_SettingID = " + (int)db.eSettingID.e_Setting_Port;
             if (GlobalVars.dbi.SelectReturnStringCol(sTableName, sWhere, sColName, ref sData, ref sErrorDescr, ref iErrorNumber))
             {
                 GlobalVars.s_Sync_Port = txtPort.Text;
                 string sCmd = "update Setting set s_Code = '" + txtPort.Text.Replace("'", "''") + "' where i_SettingID = " +
-                    string.Format("{0}", 1022);
+                    (int)db.eSettingID.e_Setting_Port;
 
                 if (!GlobalVars.dbi.ExecuteNonQuery(sCmd, ref sErrorDescr, ref iErrorNumber))
                 {
@@ -388,7 +388,7 @@ namespace PriteTra
             {
                 GlobalVars.s_Sync_Port = txtPort.Text;
                 string sCmd = "insert into Setting (i_SettingID, s_Code) values (" +
-                    string.Format("{0}", 1022) + ", '" + txtPort.Text.Replace("'", "''") + "')";
+                    (int)db.eSettingID.e_Setting_Port + ", '" + txtPort.Text.Replace("'", "''") + "')";
                 
                 if (!GlobalVars.dbi.ExecuteNonQuery(sCmd, ref sErrorDescr, ref iErrorNumber))
                 {
@@ -402,11 +402,11 @@ namespace PriteTra
             string sProbeNew = cmbProbePort.SelectedIndex < 0 ? GlobalVars.s_Probe_Com_Port : cmbProbePort.Items[cmbProbePort.SelectedIndex].ToString();
             GlobalVars.s_Probe_Com_Port = sProbeNew;
 
-            sWhere = "i_SettingID = " + string.Format("{0}", 1023);
+            sWhere = "i_SettingID = " + (int)db.eSettingID.e_Setting_ProbeComPort;
             if (GlobalVars.dbi.SelectReturnStringCol(sTableName, sWhere, sColName, ref sData, ref sErrorDescr, ref iErrorNumber))
             {
                 string sCmd = "update Setting set s_Code = '" + sProbeNew.Replace("'", "''") + "' where i_SettingID = " +
-                    string.Format("{0}", 1023);
+                    (int)db.eSettingID.e_Setting_ProbeComPort;
 
                 if (!GlobalVars.dbi.ExecuteNonQuery(sCmd, ref sErrorDescr, ref iErrorNumber))
                 {
@@ -416,7 +416,7 @@ namespace PriteTra
             else
             {
                 string sCmd = "insert into Setting (i_SettingID, s_Code) values (" +
-                    string.Format("{0}", 1023) + ", '" + sProbeNew.Replace("'", "''") + "')";
+                    (int)db.eSettingID.e_Setting_ProbeComPort + ", '" + sProbeNew.Replace("'", "''") + "')";
 
                 if (!GlobalVars.dbi.ExecuteNonQuery(sCmd, ref sErrorDescr, ref iErrorNumber))
                 {
@@ -526,7 +526,7 @@ namespace PriteTra
                 btnDBCreate.Enabled = false;
             }
 
-            WHERECLAUSE = "i_SettingID = " + string.Format("{0}", 1021);
+            WHERECLAUSE = "i_SettingID = " + (int)db.eSettingID.e_Setting_IPAddress;
             if (GlobalVars.dbi.SelectReturnStringCol(TABLENAME, WHERECLAUSE, sColName, ref sData, ref sErrorDescr, ref iErrorNumber))
             {
                 txtIPAddress.Text = sData;
@@ -536,7 +536,7 @@ namespace PriteTra
                 txtIPAddress.Text = "";
             }
 
-            WHERECLAUSE = "i_SettingID = " + string.Format("{0}", 1022);
+            WHERECLAUSE = "i_SettingID = " + (int)db.eSettingID.e_Setting_Port;
             if (GlobalVars.dbi.SelectReturnStringCol(TABLENAME, WHERECLAUSE, sColName, ref sData, ref sErrorDescr, ref iErrorNumber))
             {
                 txtPort.Text = sData;
@@ -556,7 +556,7 @@ namespace PriteTra
                 cmbProbePort.Items.Add(sPort);
             }
 
-            WHERECLAUSE = "i_SettingID = " + string.Format("{0}", 1023);
+            WHERECLAUSE = "i_SettingID = " + (int)db.eSettingID.e_Setting_ProbeComPort;
             if (GlobalVars.dbi.SelectReturnStringCol(TABLENAME, WHERECLAUSE, sColName, ref sData, ref sErrorDescr, ref iErrorNumber))
             {
                 for (int ix = 0; ix < GlobalVars.al_CommPort.Count; ix++)
