@@ -634,8 +634,6 @@ namespace PriteTra
                             }
                         }
                     }
-
-                    txt = "";
                 }
 
             }

@@ -114,7 +114,6 @@ namespace PriteTra
             //Connect to the Database
             try
             {
-                cesqlConn = null;
                 cesqlConn = new SqlCeConnection("Data Source = " + sDBFolder + sDBName);
                 cesqlConn.Open();
             }

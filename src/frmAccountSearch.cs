@@ -152,12 +152,12 @@ namespace PriteTra
 
         private void buttonUp_Click(object sender, EventArgs e)
         {
-            SendMessage(dataGridSearchResults.Handle, WM_VSCROLL, (IntPtr)SB_PAGEUP, (IntPtr)IntPtr.Zero);
+            SendMessage(dataGridSearchResults.Handle, WM_VSCROLL, (IntPtr)SB_PAGEUP, IntPtr.Zero);
         }
 
         private void buttonDown_Click(object sender, EventArgs e)
         {
-            SendMessage(dataGridSearchResults.Handle, WM_VSCROLL, (IntPtr)SB_PAGEDOWN, (IntPtr)IntPtr.Zero);
+            SendMessage(dataGridSearchResults.Handle, WM_VSCROLL, (IntPtr)SB_PAGEDOWN, IntPtr.Zero);
         }
 
         private void dataGridSearchResults_KeyDown(object sender, KeyEventArgs e)

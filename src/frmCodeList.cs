@@ -320,7 +320,7 @@ namespace PriteTra
 			// to start with a two-character code before the "-". A row shorter than two characters
 			// throws here.
 			string s = this.listCodes.SelectedItem.ToString().Substring(0, 2);
-			this.s_SelectedCode1 = s.Substring(0, 2);	
+			this.s_SelectedCode1 = s;	
 		
 			bool bFound = false;
 

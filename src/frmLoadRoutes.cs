@@ -209,9 +209,6 @@ namespace PriteTra
 				// open file
 				Byte[] buffer = new Byte[1024];
 
-				// track the count of bytes read
-				Int64 count = 0;
-
 				st = File.OpenWrite(Definitions.defDatabaseFolder + Definitions.defXMLDownloadFileName);
 				// OpenWrite does not truncate. Setting the length to zero stops a shorter reply
 				// from leaving the tail of an earlier, longer file behind.
@@ -229,7 +226,6 @@ namespace PriteTra
 					{
 						// write to  to our file
 						st.Write(buffer, 0, bytesRead);
-						count += bytesRead;
 						bytesRead = stream.Read(buffer, 0, buffer.Length);
 					}
 				}

@@ -19,9 +19,7 @@ namespace PriteTra {
         }
 
         private void UpdateLogText(string s_NewLog_Entry) {
-            int lineCount = 0;
-
-            lineCount = textLog.Text.Split('\n').Length - 1;
+            int lineCount = textLog.Text.Split('\n').Length - 1;
 
             if (lineCount > 15) {
                 ClearLogText();
@@ -77,8 +75,7 @@ namespace PriteTra {
 
             UpdateLogText("Probe Test started.");
 
-            String s1 = "Using Probe Com Port: " + GlobalVars.s_Probe_Com_Port;
-            UpdateLogText(s1);
+            UpdateLogText("Using Probe Com Port: " + GlobalVars.s_Probe_Com_Port);
 
             String s_Error = "";
             bool b_Result;
@@ -96,7 +93,7 @@ namespace PriteTra {
                 e_Debug = ProbeComm.e_Debug_Level.dl_DebugLevel_1;
             }
 
-            b_Result = (pc.OpenPort(ref s_Error, Callback_Message, Callback_ReadData, e_Debug));
+            b_Result = pc.OpenPort(ref s_Error, Callback_Message, Callback_ReadData, e_Debug);
             if (b_Result == true) {
                 UpdateLogText("Probe Comm Port Opened");
                 btnStart.Visible = false;

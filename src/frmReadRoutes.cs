@@ -613,13 +613,11 @@ namespace PriteTra
 						row["s_Meter_Category"]=reader["s_Meter_Category"].ToString();
 						row["s_Read_Direction"]=reader["s_Read_Direction"].ToString();
 						row["i_Number_Of_Dials"]=reader["i_Number_Of_Dials"].ToString();
-						string s = reader["s_Read_Method"].ToString();
-						row["s_Read_Method"]=s;
+						row["s_Read_Method"]=reader["s_Read_Method"].ToString();
 						row["i_Previous_Reading"]=reader["i_Previous_Reading"].ToString();
 						row["i_High_Reading"]=reader["i_High_Reading"].ToString();
 						row["i_Low_Reading"]=reader["i_Low_Reading"].ToString();
-						s = reader["s_ERT_ID"].ToString();
-						row["s_ERT_ID"]=s;
+						row["s_ERT_ID"]=reader["s_ERT_ID"].ToString();
 						row["s_Tag_ID"]=reader["s_Tag_ID"].ToString();
 						row["s_Reader_Note"]=reader["s_Reader_Note"].ToString();
 						row["s_MeterID"]=reader["s_MeterID"].ToString();

@@ -92,8 +92,7 @@ namespace PriteTra
             #endregion
 
             // Create tables needed.
-            SqlCeConnection cn = null;
-            cn = new SqlCeConnection("Data Source = " + Definitions.defDatabaseFolder + Definitions.defDatabaseName);
+            SqlCeConnection cn = new SqlCeConnection("Data Source = " + Definitions.defDatabaseFolder + Definitions.defDatabaseName);
             cn.Open();
             SqlCeCommand cmd = cn.CreateCommand();
             cmd.CommandText = "CREATE TABLE Config(" +
