@@ -7,7 +7,7 @@ namespace PriteTra
 {
     public partial class frmAccountSearch : System.Windows.Forms.Form
     {
-        private const int WM_SCROLL  = 0x114;
+        private const int WM_HSCROLL = 0x114;
         private const int WM_VSCROLL = 0x115;
 
         /// <summary>
@@ -21,10 +21,10 @@ namespace PriteTra
         private const int SB_PAGEUP = 2;
         private const int SB_PAGELEFT = 2;
         private const int SB_PAGEDOWN = 3;
-        private const int SB_PAGERIGTH = 3;
-        private const int SB_PAGETOP = 6;
+        private const int SB_PAGERIGHT = 3;
+        private const int SB_TOP = 6;
         private const int SB_LEFT = 6;
-        private const int SB_PAGEBOTTOM = 7;
+        private const int SB_BOTTOM = 7;
         private const int SB_RIGHT = 7;
         private const int SB_ENDSCROLL = 8;
 
